@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FacePost : MenuButton {
+	public override void OnTouch(){
+		facebookMgr.ShareDialog();	
+	}
+}

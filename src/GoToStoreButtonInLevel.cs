@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class GoToStoreButtonInLevel : MenuButton {
+
+	public GoToStoreButtonInLevel_Type type;
+	public GameObject previousMenu;
+	
+	public override void OnTouch () {
+		
+		// Value 0 of the type is the gold store; HP opens the health store.
+		if ((int)type == 0) {
+			SingletonBehaviour<GuiManager>.instance.OpenWindow(SingletonBehaviour<GuiManager>.instance.moreGold, previousMenu);
+		}
+
+		if (type == GoToStoreButtonInLevel_Type.HP) {
+			
+			SingletonBehaviour<GuiManager>.instance.OpenWindow(SingletonBehaviour<GuiManager>.instance.moreHealth, previousMenu);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Inspector config for a police car.
+/// </summary>
+[System.Serializable]
+public class Police
+{	
+	public GameObject policePrefab;
+}

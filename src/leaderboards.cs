@@ -1,0 +1,44 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+//kod odpowiedzialny za wyswietanie leaderboards
+public class leaderboards : MonoBehaviour {
+	public TextMesh[] users;
+	public TextMesh[] points;
+	void OnLeaderboards( List<StringPair> l)
+	{
+		var list = l.OrderByDescending(q => int.Parse(q.Value));
+		Debug.Log("laduje LB");
+		int shown = Mathf.Min(l.Count(), Mathf.Min(users.Length, points.Length));
+		for(int i=0; i < shown; i++)
+		{
+			StringPair pair = list.ElementAt(i);
+			users[i].text = pair.Key;
+			points[i].text = pair.Value;
+			users[i].GetComponent<MeshRenderer>().enabled = true;
+			points[i].GetComponent<MeshRenderer>().enabled = true;
+		}
+		for(int i=l.Count();i<5;i++)
+		{			
+			users[i].GetComponent<MeshRenderer>().enabled= false;
+			points[i].GetComponent<MeshRenderer>().enabled= false;	
+		}
+	}
+
+	void Start () {
+		facebookMgr.Leaderboards += OnLeaderboards;
+		for(int i=0; i<5; i++)												//kasuje "pozycje" na leaderboard
+		{
+			users[i].GetComponent<MeshRenderer>().enabled= false;
+			points[i].GetComponent<MeshRenderer>().enabled= false;		
+		}
+		users[0].text = "Waiting for Facebook...";										//diagnostyka
+		users[0].GetComponent<MeshRenderer>().enabled = true;
+	}
+
+	void OnDisable () {
+		facebookMgr.Leaderboards -= OnLeaderboards;
+	}	
+}

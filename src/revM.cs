@@ -1,0 +1,56 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+//plugin odpowiadajacy za wyswietlanie reklam 
+public class revM : MonoBehaviour{
+	public GameObject cube;
+	private int i;
+	public static readonly Dictionary<string, string> REVMOB_APP_IDS = new Dictionary<string, string>() {
+		{ "IOS", "YOUR_REVMOB_IOS_APP_ID" },
+		{ "Android", "YOUR_REVMOB_ANDROID_APP_ID" }
+	};
+	private RevMob revmob;
+	public Component retry;
+	public static bool adsdis = false;
+
+	void Awake () {
+		i = UnityEngine.Random.Range(1,3);			//wybiera reklamy losowo
+	}
+	void Start(){
+		Debug.Log("Wylosowano nr   "+i);
+		if(i==1 && !adsdis){
+			revmob=RevMob.Start(REVMOB_APP_IDS, gameObject.ToString());
+			revmob.ShowFullscreen();				//pokazuje odpowiednia reklame po stworzeniu obiektu
+		}
+		adsdis =true;
+	}
+		
+	public void AdDidReceive(string cube)
+	{
+		GameObject.Destroy(retry);								//jesli reklama się nie zaladowala gracz dostanie przycisk zajrzyj do sklepu
+		Debug.Log("Ad did receive.");
+	}
+	public void AdDidFail(string cube)
+	{
+		Debug.Log("Ad did fail.");
+	}
+	public void AdDisplayed(string cube)
+	{
+		Debug.Log("Ad displayed.");
+	}
+	public void UserClickedInTheAd(string cube)
+	{
+		Debug.Log("Ad clicked.");
+	}
+	public void InstallDidReceive(string cube)
+	{
+	}
+	public void InstallDidFail(string cube)
+	{	
+	}
+	public void UserClosedTheAd(string cube)
+	{
+		Instantiate(retry);
+	}	
+}
