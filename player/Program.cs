@@ -1,0 +1,100 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The start: registers the scene builders, loads the first scene and runs the engine's loop on
+/// commands read from standard input (see README).
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Scenes.Register();
+        Load(args.Length > 0 ? args[0] : Scenes.First);
+        Console.WriteLine("scene " + Application.loadedLevelName + "; commands: load SCENE, tap NAME, swipe left|right|up|down, wait SECONDS, show, prefs, quit");
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            if (!Run(line) || Engine.QuitRequested) break;
+        }
+        PlayerPrefs.Save();
+        return 0;
+    }
+
+    /// <summary>Runs one command; false on quit.</summary>
+    public static bool Run(string line)
+    {
+        string[] words = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        switch (words[0])
+        {
+            case "load": Load(arg); break;
+            case "tap": Console.WriteLine(Tap(arg) ? "tapped " + arg : "nothing to tap named " + arg); break;
+            case "swipe": Swipe(arg); break;
+            case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+            case "show": Console.Write(Show()); break;
+            case "prefs": foreach (var kv in PlayerPrefs.All) Console.WriteLine(kv.Key + " = " + kv.Value); break;
+            case "quit": return false;
+            default: Console.WriteLine("unknown command " + words[0]); break;
+        }
+        return true;
+    }
+
+    /// <summary>Loads a scene at the end of this frame and runs the next, so its objects have started.</summary>
+    public static void Load(string scene)
+    {
+        Application.LoadLevel(scene);
+        Engine.Frame();
+        Engine.Frame();
+    }
+
+    static Camera InputCamera()
+    {
+        var input = UnityEngine.Object.FindObjectsOfType<TalvemexInputManager>().FirstOrDefault();
+        return input == null ? Camera.main : input.GetComponent<Camera>();
+    }
+
+    /// <summary>
+    /// Touches the active object of that name where the input camera sees it, so the engine's
+    /// raycast delivers the touch; false when no such object or camera is there.
+    /// </summary>
+    public static bool Tap(string name)
+    {
+        var target = Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name && o.GetComponent<Touchable>() != null);
+        var camera = InputCamera();
+        if (target == null || camera == null) return false;
+        Vector2 at = camera.WorldToScreenPoint(target.transform.position);
+        Input.Feed(new Touch(0, at, TouchPhase.Began));
+        Engine.Frame();
+        Input.Feed(new Touch(0, at, TouchPhase.Ended));
+        Engine.Frame();
+        return true;
+    }
+
+    /// <summary>A finger-0 swipe across a fifth of the screen.</summary>
+    public static void Swipe(string direction)
+    {
+        Vector2 from = new Vector2(Screen.width / 2, Screen.height / 2);
+        Vector2 by = direction == "left" ? -Vector2.right : direction == "right" ? Vector2.right : direction == "up" ? Vector2.up : -Vector2.up;
+        Input.Feed(new Touch(0, from, TouchPhase.Began));
+        Engine.Frame();
+        Input.Feed(new Touch(0, from + by * (Screen.height / 5), TouchPhase.Moved));
+        Engine.Frame();
+        Input.Feed(new Touch(0, from + by * (Screen.height / 5), TouchPhase.Ended));
+        Engine.Frame();
+    }
+
+    /// <summary>Each active object with a TextMesh, and its text.</summary>
+    public static string Show()
+    {
+        var text = "scene " + Application.loadedLevelName + "\n";
+        foreach (var o in Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<TextMesh>() != null))
+            text += "  " + o.name + ": " + o.GetComponent<TextMesh>().text + "\n";
+        return text;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A small menu button; it touches as MenuButton does.
+/// </summary>
+public class MenuButtonMini : MenuButton
+{
+}
