@@ -12,7 +12,8 @@ public static class Program
     public static int Main(string[] args)
     {
         Scenes.Register();
-        Load(args.Length > 0 ? args[0] : Scenes.First);
+        Engine.StartScene(args.Length > 0 ? args[0] : Scenes.First);
+        Engine.Frame();
         Console.WriteLine("scene " + Application.loadedLevelName + "; commands: load SCENE, tap NAME, swipe left|right|up|down, wait SECONDS, show, prefs, quit");
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -7,16 +7,14 @@ using UnityEngine;
 /// </summary>
 public static partial class Scenes
 {
-    public const string First = "main_menu";
+    public static readonly string First = LevelsManager.MainMenuName;
     const int TouchLayer = 13;
 
     public static void Register()
     {
         Engine.RegisterScene("splash", Splash);
-        Engine.RegisterScene(LevelsManager_MainMenuName, MainMenu);
+        Engine.RegisterScene(LevelsManager.MainMenuName, MainMenu);
     }
-
-    static string LevelsManager_MainMenuName { get { return "main_menu"; } }
 
     public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0)
     {

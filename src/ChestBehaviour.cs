@@ -429,7 +429,7 @@ public class ChestBehaviour : MonoBehaviour
 		
 		if (chestType == ChestType.damage_air)
 		{			
-			GameplayCameraManager.instance.Shake(0.0135f, 5, 0.6f);
+			CameraManager.instance.Shake(0.0135f, 5, 0.6f);
 		}
 	}
 	

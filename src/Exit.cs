@@ -27,8 +27,8 @@ public class Exit : MenuButton
 		//unpause the game
 		pause.instance.turnOff();
 		//save player stats
-		PlayerManager.instance.save();
+		PlayerManager.instance.Save();
 		//load mainMenu
-		Application.LoadLevel("mainMenu");
+		Application.LoadLevel(LevelsManager.MainMenuName);
 	}
 }

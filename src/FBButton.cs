@@ -204,7 +204,7 @@ public class FBButton : MenuButtonSWRVE {
 				break;
 			
 			case ShareTypes.likeAKFanpage:
-                SingletonBehaviour<FacebookController>.instance.LikeJalvaNix(OnProcessingFinished);
+                SingletonBehaviour<FacebookController>.instance.LikeAfterKind(OnProcessingFinished);
 				break;
 			
 			case ShareTypes.postSceenshot:

@@ -40,7 +40,7 @@ public class FBShareButton : MenuButtonMini {
                 SingletonBehaviour<FacebookController>.instance.ShareApplication(DisableStuff);
                 break;
             case ShareTypes.shareScore:
-                SingletonBehaviour<FacebookController>.instance.ShareScore(null);
+                SingletonBehaviour<FacebookController>.instance.ShareNewScore(null);
                 break;
         }
     }

@@ -38,7 +38,7 @@ public class FaceScreenShotPost : MonoBehaviour {
 			if(File.Exists(path))
 			{
 				byte[] bytes = File.ReadAllBytes(path);
-				Facebook.instance.postImage(bytes, "This is my car in Fast Outlaw game. www.fanpage.example", completionHandler);
+				Prime31.Facebook.instance.postImage(bytes, "This is my car in Fast Outlaw game. www.fanpage.example", completionHandler);
 			}
 
 		}

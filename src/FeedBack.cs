@@ -93,7 +93,7 @@ public class FeedBack : MonoBehaviour
 				{
 					Register();
 				}
-				Application.LoadLevel("Main_menu");
+				Application.LoadLevel(LevelsManager.MainMenuName);
 				Debug.Log(rate_point);
 			}
 			
@@ -169,7 +169,7 @@ public class FeedBack : MonoBehaviour
 					{
 						Register();
 						Application.OpenURL("http://play.google.com/store/apps/details?id=com.example.car");
-						Application.LoadLevel("Main_menu");
+						Application.LoadLevel(LevelsManager.MainMenuName);
 					}
 					// Any other rating, including the starting "0", goes on to comment entry.
 					startFeedback = true;
@@ -239,7 +239,7 @@ public class FeedBack : MonoBehaviour
 				startFeedback = false;
 				textBoxdisplay = false;
 				flag = true;
-				Application.LoadLevel("Main_menu");
+				Application.LoadLevel(LevelsManager.MainMenuName);
 				submitTexture = ReturntoGame;
 			}
 		}

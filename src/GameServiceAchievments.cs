@@ -16,7 +16,7 @@ public class GameServiceAchievments : MenuButtonSWRVE {
 		
 		// These fields are assigned before base.OnTouch, which is called last, so the base call
 		// sees this button's values.
-		UIEventSufix 			= SWRVE_EventsManager.UiInterfaceSufix.Clicked;
+		UIEventSufix 			= EventTrackManager.UiInterfaceSufix.Clicked;
 		pure_payload 			= PayloadsAssembler.From_Params(PayloadsType.CURRENT_LEVEL);
 		SWRVE_NamedEvent 		= "achievements";
 		

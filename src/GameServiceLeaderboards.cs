@@ -24,7 +24,7 @@ public class GameServiceLeaderboards : MenuButtonSWRVE {
 	/// </summary>
 	public override void OnTouch()
 	{
-		UIEventSufix 			= SWRVE_EventsManager.UiInterfaceSufix.Clicked;
+		UIEventSufix 			= EventTrackManager.UiInterfaceSufix.Clicked;
 		pure_payload 			= PayloadsAssembler.From_Params(PayloadsType.CURRENT_LEVEL);
 		Debug.Log("Show Leaderboard");
 		

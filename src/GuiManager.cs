@@ -215,13 +215,13 @@ public class GuiManager : SingletonBehaviour<GuiManager> {
     public static void FastPause()
     {
         Time.timeScale = 0;
-        GameplayCameraManager.instance.pause = true;
+        CameraManager.instance.pause = 1;
     }
     
     public static void FastUnPause()
     {
         Time.timeScale = 1;
-        GameplayCameraManager.instance.pause = false;
+        CameraManager.instance.pause = 0;
     }
 
     public void GasOutFirstTime()

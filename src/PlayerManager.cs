@@ -25,6 +25,10 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
     /// </summary>
     public int number_of_saveMeUsed = 0;
     /// <summary>
+    /// Drops with each time-shift charge that timeShift spends in this run.
+    /// </summary>
+    public int TimeShiftIs = 0;
+    /// <summary>
     /// Internal speed unit; the displayed value is Speed * 2.5, so the starting 25 shows as 62.5.
     /// </summary>
     public float Speed = 25f;
@@ -89,7 +93,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
                         SingletonBehaviour<EventTrackManager>.instance.OutOfHealthToContinue();
                     }
                     NewCar();
-                    GameplayCameraManager.instance.Shake(0.3f, 8, 0.925f);
+                    CameraManager.instance.Shake(0.3f, 8, 0.925f);
                     SingletonBehaviour<GuiManager>.instance.damageShake = 1f;
                     hit = true;
                 }
@@ -107,7 +111,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
                   if(untouchable_so_far){AchievementNODMGcheck();untouchable_so_far=false;}
                     // _damage is still the old value here, and _damage - value is negative on a
                     // rise, so this always picks 3.
-                    GameplayCameraManager.instance.Shake(0.2f, _damage - value > 0.2f ? 5 : 3, 0.7f);
+                    CameraManager.instance.Shake(0.2f, _damage - value > 0.2f ? 5 : 3, 0.7f);
                     SingletonBehaviour<GuiManager>.instance.damageShake = 0.04f;
                 }
                 _damage = value;

@@ -41,11 +41,11 @@ public class SaveMeMenu : MenuButton
 	}
 	
 	/// <summary>
-	/// The keys needed equal the player level, capped at 3.
+	/// The keys needed equal the save-me count of this run, capped at 3.
 	/// </summary>
 	private int GetLevel(){
-		if (PlayerManager.instance.level < 3){
-			return PlayerManager.instance.level;
+		if (PlayerManager.instance.number_of_saveMeUsed < 3){
+			return PlayerManager.instance.number_of_saveMeUsed;
 		}else{
 			return 3;
 		}
@@ -88,7 +88,7 @@ public class SaveMeMenu : MenuButton
 	override public void OnTouch()
 	{		
 		//use keys to save player
-		if (Keys.Use (this.GetLevel()) != -1) GuiManager.instance.RunMenu();
+		if (Keys.Use (this.GetLevel()) != -1) { PlayerManager.instance.Respawn(); GuiManager.instance.ContinueGameplay(); }
 		updateText();
 	}
 }

@@ -17,6 +17,6 @@ public class TouchSplashScreen : MenuButton
     /// </summary>
     override public void OnTouch()
     {
-        Application.LoadLevel("mainMenu");
+        Application.LoadLevel(LevelsManager.MainMenuName);
     }
 }

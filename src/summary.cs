@@ -44,20 +44,20 @@ public class summary : MonoBehaviour
 				this.score.text = PlayerSettings.score.ToString("F0");
 				// A run setting both records earns twice the score, and doublePack multiplies
 				// further: score 300 with doublePack 1 adds 2 * 300 * 2 = 1200.
-				PlayerSettings.totalScore += 2f * PlayerSettings.score * (float)(1 + PlayerSettings.doublePack);
+				PlayerSettings.totalScore += (int)(2f * PlayerSettings.score * (float)(1 + PlayerSettings.doublePack));
 			}
 			else
 			{
 				this.great[3].SetActiveRecursively(true);
 				this.score.text = PlayerSettings.score.ToString("F0");
-				PlayerSettings.totalScore += PlayerSettings.score * (float)(1 + PlayerSettings.doublePack);
+				PlayerSettings.totalScore += (int)(PlayerSettings.score * (float)(1 + PlayerSettings.doublePack));
 			}
 		}
 		else if (PlayerSettings.isSpeedRecord)
 		{
 			this.great[4].SetActiveRecursively(true);
 			this.score.text = PlayerSettings.score.ToString("F0");
-			PlayerSettings.totalScore += PlayerSettings.score * (float)(1 + PlayerSettings.doublePack);
+			PlayerSettings.totalScore += (int)(PlayerSettings.score * (float)(1 + PlayerSettings.doublePack));
 		}
 		else
 		{

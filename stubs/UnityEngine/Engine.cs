@@ -6,6 +6,7 @@
 //   void RegisterScene(string name, Action build) a scene builder; its index is its registration order
 //   void ClearScenes()                            forgets the registered scenes
 //   void LoadScene(string name)                   loads a registered scene now (as LoadLevel does at frame end)
+//   void StartScene(string name)                  loads the first scene as at startup (no OnLevelWasLoaded)
 //   void Build(Action build)                      runs build as a scene load would: Awake/OnEnable wait until it returns
 //   void MakePrefab(GameObject go)                marks go and its children as an asset (no messages, not found)
 //   void Frame()                                  runs one frame
@@ -77,7 +78,14 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             if (SceneIndex(name) < 0) LogUnknownLevel(name);
-            else DoLoad(name);
+            else DoLoad(name, true);
+        }
+
+        /// <summary>Loads the first scene as the engine does at startup: it gets no OnLevelWasLoaded.</summary>
+        public static void StartScene(string name)
+        {
+            if (SceneIndex(name) < 0) LogUnknownLevel(name);
+            else DoLoad(name, false);
         }
 
         public static void Build(Action build)
@@ -849,7 +857,7 @@ namespace UnityEngine
             }
         }
 
-        static void DoLoad(string name)
+        static void DoLoad(string name, bool sendLoaded = true)
         {
             int index = SceneIndex(name);
             foreach (GameObject go in _objects.ToArray())
@@ -867,7 +875,7 @@ namespace UnityEngine
             {
                 LogException(e, null, "scene builder '" + name + "'");
             }
-            SendToAll("OnLevelWasLoaded", index, true);
+            if (sendLoaded) SendToAll("OnLevelWasLoaded", index, true);
         }
 
         internal static void Quit()
