@@ -12,9 +12,14 @@ public static class Program
     public static int Main(string[] args)
     {
         Scenes.Register();
+        // The feedback web service's stand-in, in-process: on a free port that the code's URLs are
+        // then sent to, or, with WWW_HOSTS set, where that sends them.
+        string feedback;
+        if (Environment.GetEnvironmentVariable("WWW_HOSTS") == null) WWW.HostMap["*"] = FeedbackService.Start("127.0.0.1:0") ?? WWW.HostMap["*"];
+        else if (WWW.HostMap.TryGetValue("*", out feedback)) FeedbackService.Start(feedback);
         Engine.StartScene(args.Length > 0 ? args[0] : Scenes.First);
         Engine.Frame();
-        Console.WriteLine("scene " + Application.loadedLevelName + "; commands: load SCENE, tap NAME, swipe left|right|up|down, wait SECONDS, show, prefs, quit");
+        Console.WriteLine("scene " + Application.loadedLevelName + "; commands: load SCENE, tap NAME, swipe left|right|up|down, wait SECONDS, gui button N|text N TEXT, show, prefs, quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -39,6 +44,7 @@ public static class Program
             case "swipe": Swipe(arg); break;
             case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "show": Console.Write(Show()); break;
+            case "gui": Gui(arg); break;
             case "prefs": foreach (var kv in PlayerPrefs.All) Console.WriteLine(kv.Key + " = " + kv.Value); break;
             case "quit": return false;
             default: Console.WriteLine("unknown command " + words[0]); break;
@@ -87,6 +93,19 @@ public static class Program
         Input.Feed(new Touch(0, from + by * (Screen.height / 5), TouchPhase.Moved));
         Engine.Frame();
         Input.Feed(new Touch(0, from + by * (Screen.height / 5), TouchPhase.Ended));
+        Engine.Frame();
+    }
+
+    /// <summary>
+    /// "button N": the N-th GUI.Button (from 0) of the next OnGUI pass answers pressed; "text N TEXT":
+    /// the N-th GUI.TextField of that pass answers TEXT. Then runs that frame.
+    /// </summary>
+    public static void Gui(string arg)
+    {
+        string[] words = arg.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length < 2) { Console.WriteLine("gui button N | gui text N TEXT"); return; }
+        if (words[0] == "button") GUI.PressButton(int.Parse(words[1]));
+        else GUI.SetText(int.Parse(words[1]), words.Length > 2 ? words[2] : "");
         Engine.Frame();
     }
 

@@ -127,6 +127,7 @@ public static partial class Scenes
     static void Splash()
     {
         InputCamera("Camera");
-        Button<TouchSplashScreen>("SplashScreen", null, 0, 0);
+        var splash = Button<TouchSplashScreen>("SplashScreen", null, 0, 0);
+        Text("SplashText", splash.transform, "TAP TO START");
     }
 }

@@ -247,6 +247,7 @@ public class AdColonyController : SingletonBehaviour<AdColonyController>
 	void OnV4VCResult(bool success, string name, int amount)
 	{
 		Debug.Log ("OnV4VCResult" +  success.ToString() + name + amount.ToString());
+		SingletonBehaviour<EventTrackManager>.instance.OnVideo(success);
 		
 		// These names must match the reward name sent back for each zone exactly. Anything else is
 		// only logged and grants nothing.

@@ -14,9 +14,9 @@ public class FillGasButton : MenuButton {
 
 	public override void OnTouch ()
 	{
-		// The first free refill comes before both the free flag and the price check. Nothing in
-		// this class clears first_free_gas.
+		// The first free refill comes before both the free flag and the price check, and is used up.
 		if (first_free_gas) {
+			first_free_gas = false;
 			EventTrackManager.instance.GetFirstFreeGas();
 			Get();
 			return;

@@ -4,11 +4,6 @@ public class RatingListener : Hard_Menu_Event_Listener
 {
 	public bool Show = true;
 
-	// Use this for initialization
-	void Start ()
-	{
-	}
-	
 	// Update is called once per frame
 	public override void OnUpdate ()
 	{

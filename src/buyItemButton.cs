@@ -121,12 +121,12 @@ public class buyItemButton : MenuButton {
 	                                 if (didSucceed)
 								{
 									buyNow();
-								}
-                                } );
 				PlayerSettings.startBought= 1;
 				GoogleIAB.consumeProduct("gs_1");
 				good.transform.Translate(-11.1f,0,0);
 				PlayerSettings.save();	
+								}
+                                } );
 			}
 			else if(m.StartsWith("G"))
 			{
@@ -138,11 +138,11 @@ public class buyItemButton : MenuButton {
 								{
 									buyNow();
 									GoogleIAB.consumeProduct("gs_2");
-								}
-                                } );
 				PlayerSettings.GreatBought= 1;
 				great.transform.Translate(-11.1f,0,0);
 				PlayerSettings.save();	
+								}
+                                } );
 			}
 			PlayerSettings.save();	
 	}

@@ -1,7 +1,8 @@
 // Stand-in of the Facebook SDK for Unity (FB, FBResult, its delegates, and the Facebook namespace's
 // HttpMethod, IFacebook, IOSFacebook, FBComponentFactory) and of the Android Facebook plugin's
 // FacebookAndroid.init. Reaches no network: calls are logged to FB.Sent / FacebookAndroid.Sent,
-// login succeeds unless FB.StandInRefusesLogin is set, and FB.API answers with a small JSON text.
+// login succeeds unless FB.StandInRefusesLogin is set, and FB.API answers with a small JSON text
+// (a GET of .../scores: three players' scores, unsorted).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -78,6 +79,8 @@ public sealed class FB
             int id = nextPostId++;
             result = new FBResult("{\"id\":\"" + id + "\",\"post_id\":\"1000_" + id + "\"}", null);
         }
+        else if (query.EndsWith("/scores"))
+            result = new FBResult("{\"data\":[{\"score\":900,\"user\":{\"name\":\"Stand-in Player\"}},{\"score\":12500,\"user\":{\"name\":\"Friend One\"}},{\"score\":3100,\"user\":{\"name\":\"Friend Two\"}}]}", null);
         else
             result = new FBResult("{\"id\":\"1000\",\"name\":\"Stand-in Player\"}", null);
         if (callback != null)
