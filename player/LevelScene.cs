@@ -320,6 +320,11 @@ public static partial class Scenes
         g.shield = LevelWindow("shield", gui, "OUT OF SHIELD");
         LevelFlow<GameplayFlowButton>("ShieldContinue", g.shield.transform, flow);
         g.mystery = LevelWindow("mystery", gui, "MYSTERY BOX");
+        var boxChange = g.mystery.AddComponent<InvokeMysterBoxChange>();
+        boxChange.Old = Text("OldBox", g.mystery.transform, "MYSTERY BOX CLOSED", 0, 2).gameObject;
+        boxChange.New = Text("NewBox", g.mystery.transform, "MYSTERY BOX OPEN", 0, 2).gameObject;
+        boxChange.New.SetActive(false);
+        boxChange.icon = specials;
         LevelFlow<GameplayFlowButton>("MysteryContinue", g.mystery.transform, flow);
         g.healtPackUp = LevelWindow("healtPackUp", gui, "HEALTH PACK UP");
         LevelFlow<GameplayFlowButton>("HealthPackUpContinue", g.healtPackUp.transform, flow);

@@ -109,12 +109,20 @@ public static class Program
         Engine.Frame();
     }
 
-    /// <summary>Each active object with a TextMesh, and its text.</summary>
+    /// <summary>
+    /// Each active object with a TextMesh, and its text; in a level also the run as a player sees
+    /// it: score, speed, lane, damage, nitro, gas, and the traffic and chests on the road.
+    /// </summary>
     public static string Show()
     {
         var text = "scene " + Application.loadedLevelName + "\n";
         foreach (var o in Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<TextMesh>() != null))
             text += "  " + o.name + ": " + o.GetComponent<TextMesh>().text + "\n";
+        var run = PlayerManager.instance;
+        if (run != null && run.player != null)
+            text += string.Format(CultureInfo.InvariantCulture, "  run: score {0}, speed {1:0.0}, lane {2}, damage {3:0.00}, nitro {4:0.0}, gas {5:0.000}, traffic {6}, chests {7}\n",
+                PlayerManager.Score.value, run.Speed, run.carMovement == null ? -1 : run.carMovement.track, run.damage, run.Nitro.getNitro(), GameSettings.gas,
+                UnityEngine.Object.FindObjectsOfType<MoveItForward>().Length, UnityEngine.Object.FindObjectsOfType<ChestBehaviour>().Length);
         return text;
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Drives the player car by its rigidbody: forward at speed times turbo, sideways toward the lane
 /// it is in. Swipes left and right change lane, a swipe up starts the turbo while there is nitro
-/// and a swipe down ends it.
+/// (and with none left opens the out-of-nitro window) and a swipe down ends it.
 /// </summary>
 public class CarMovement : MonoBehaviour
 {
@@ -95,7 +95,11 @@ public class CarMovement : MonoBehaviour
         {
             case TalvemexInputManager.ESwipeDirection.LEFT: if (track > 0) track--; break;
             case TalvemexInputManager.ESwipeDirection.RIGHT: if (track < 3) track++; break;
-            case TalvemexInputManager.ESwipeDirection.UP: _turboOn = !SingletonBehaviour<PlayerManager>.instance.Nitro.isEmpty; break;
+            case TalvemexInputManager.ESwipeDirection.UP:
+                _turboOn = !SingletonBehaviour<PlayerManager>.instance.Nitro.isEmpty;
+                if (!_turboOn)
+                    SingletonBehaviour<GuiManager>.instance.NitroOut();
+                break;
             case TalvemexInputManager.ESwipeDirection.DOWN: EndTurbo(); break;
         }
     }

@@ -144,7 +144,8 @@ public class LevelWindowTests : LevelTest
     public void OutOfNitroFillsTheRunsNitroToCapacityForCash()
     {
         GameSettings.Cash = 400;
-        Gui.NitroOut();
+        Program.Swipe("up");
+        Assert.True(Gui.nitro.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Program.Tap("BuyNitro"));
         Assert.True(Gui.needMoreGold.activeSelf);

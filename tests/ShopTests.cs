@@ -101,6 +101,20 @@ public class ShopTests : TestScene
     }
 
     [Fact]
+    public void AMysteryBoxBoughtInALevelOpensTheBoxAndFillsTheRunsNitro()
+    {
+        Program.Tap("Play");
+        Engine.Run(1);
+        GoogleIABManager.StandInReportPurchase("mb");
+        Assert.True(Named("NewBox").activeSelf);
+        Assert.False(Named("OldBox").activeSelf);
+        Assert.Equal(1, GameSettings.phantomON);
+        Assert.True(Named("Phantom").activeSelf);
+        Assert.True(PlayerManager.instance.Nitro.getNitro() > 0);
+        Assert.Equal(10, GameSettings.shield);
+    }
+
+    [Fact]
     public void GetPackSellsNitroForCashAndShortOfCashOpensTheGoldStore()
     {
         GameSettings.Cash = 600;

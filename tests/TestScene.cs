@@ -20,7 +20,7 @@ public abstract class TestScene
         Engine.Reset();
         Engine.ClearScenes();
         Scenes.Register();
-        PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.txt");
+        PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs-" + Environment.ProcessId + ".txt");
         PlayerPrefs.DeleteAll();
         Engine.Seed(1);
         foreach (Type type in KeptOnLoad)
