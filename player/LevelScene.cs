@@ -74,7 +74,7 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>MobManager's trucks, trailers and police; each truck throws chests from its back.</summary>
+    /// <summary>MobManager's trucks (each throws chests from its back), trailers, police and gold truck; the thief truck and Tatiana are blank placeholders.</summary>
     static void LevelTraffic()
     {
         var mobs = Add<MobManager>("MobManager");
@@ -86,11 +86,11 @@ public static partial class Scenes
         police.AddComponent<PoliceMovement>();
         mobs.policeCars = new[] { new Police { policePrefab = LevelPrefab(police) }, new Police { policePrefab = police } };
         mobs.pursuitPolicePrefab = police;
-        mobs.thiefTruckPrefab = truck;
+        mobs.thiefTruckPrefab = LevelPrefab(Obj("ThiefTruck"));
         var goldTruck = LevelBody("GoldRunTruck", "Truck", new Vector3(2.4f, 3.2f, 7));
         goldTruck.AddComponent<GoldRunTruck>();
         mobs.GoldRunTruck = LevelPrefab(goldTruck);
-        mobs.TatianaPrefab = LevelPrefab(LevelBody("Tatiana", "Truck", new Vector3(2, 1.4f, 4)));
+        mobs.TatianaPrefab = LevelPrefab(Obj("Tatiana"));
         mobs.planes = new Plane[0];
     }
 

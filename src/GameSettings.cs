@@ -165,17 +165,12 @@ public class GameSettings : PlayerSettings
     #endregion
 
     /// <summary>
-    /// Marks career level id as done, which is what MissionPanel opens the next mission by, pays its
-    /// reward the first time, and opens the next career level.
+    /// Marks career level id as done (its reward received, which MissionPanel opens the next mission
+    /// by) and opens the next career level.
     /// </summary>
     public static void SetCareerLevelCompleted(int id)
     {
-        Level level = LevelsManager.Levels_Career[id];
-        if (!level.levelStatistic.IsRewardReceived)
-        {
-            Cash += level.rewardCashValue;
-            level.levelStatistic.IsRewardReceived = true;
-        }
+        LevelsManager.Levels_Career[id].levelStatistic.IsRewardReceived = true;
         if (id + 1 < LevelsManager.Levels_Career.Count)
             LevelsManager.Levels_Career[id + 1].SetLevel_accesible();
         Save();

@@ -199,6 +199,13 @@ public class GuiManager : SingletonBehaviour<GuiManager> {
         OpenWindow(Completed);
         GameSettings.summary = true;
         GameSettings.isCareerComplete = true;
+        // The Completed window's Reward pays the mission's reward, once: until it is received.
+        if (!LevelsManager.currentLevel.levelStatistic.IsRewardReceived)
+        {
+            Reward reward = Completed.GetComponentsInChildren<Reward>()[0];
+            reward.amount = LevelsManager.currentLevel.rewardCashValue;
+            reward.RewardPlayer();
+        }
         GameSettings.SetCareerLevelCompleted(LevelsManager.currentCareerLevelId);
         CancelInvoke("GrowProgress");
     }
@@ -314,6 +321,7 @@ public class GuiManager : SingletonBehaviour<GuiManager> {
         yield return new WaitForSeconds(1.85f);
         FastPause();
         OpenWindow(firstMissionTatiana);
+        LevelsManager.currentLevel.levelStatistic.IsMemorableEventShown = true;
     }
 
 }
