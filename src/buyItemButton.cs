@@ -121,10 +121,10 @@ public class buyItemButton : MenuButton {
 	                                 if (didSucceed)
 								{
 									buyNow();
-				PlayerSettings.startBought= 1;
-				GoogleIAB.consumeProduct("gs_1");
-				good.transform.Translate(-11.1f,0,0);
-				PlayerSettings.save();	
+									PlayerSettings.startBought= 1;
+									GoogleIAB.consumeProduct("gs_1");
+									good.transform.Translate(-11.1f,0,0);
+									PlayerSettings.save();	
 								}
                                 } );
 			}
@@ -138,9 +138,9 @@ public class buyItemButton : MenuButton {
 								{
 									buyNow();
 									GoogleIAB.consumeProduct("gs_2");
-				PlayerSettings.GreatBought= 1;
-				great.transform.Translate(-11.1f,0,0);
-				PlayerSettings.save();	
+									PlayerSettings.GreatBought= 1;
+									great.transform.Translate(-11.1f,0,0);
+									PlayerSettings.save();	
 								}
                                 } );
 			}

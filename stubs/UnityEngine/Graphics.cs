@@ -157,10 +157,6 @@ namespace UnityEngine
         public void SetTextureOffset(string propertyName, Vector2 offset) { _offsets[propertyName] = offset; }
         public void SetTextureScale(string propertyName, Vector2 scale) { _scales[propertyName] = scale; }
 
-        public Color GetColor(string propertyName) { Color c; return _colors.TryGetValue(propertyName, out c) ? c : Color.white; }
-        public Vector4 GetVector(string propertyName) { Vector4 v; return _vectors.TryGetValue(propertyName, out v) ? v : new Vector4(0f, 0f, 0f, 0f); }
-        public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return _offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
-        public Vector2 GetTextureScale(string propertyName) { Vector2 v; return _scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f); }
 
         internal override Object CloneAsset()
         {

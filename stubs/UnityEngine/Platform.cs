@@ -97,12 +97,6 @@ namespace UnityEngine
             return _entries.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            EnsureLoaded();
-            if (_entries.Remove(key)) _dirty = true;
-        }
-
         public static void DeleteAll()
         {
             EnsureLoaded();
