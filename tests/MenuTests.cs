@@ -101,7 +101,7 @@ public class MenuTests : TestScene
 
         Program.Load(Scenes.First);
         Assert.True(Shown("MenuMusic") && !Shown("GuiTop"));
-        Assert.Single(Engine.Objects.Where(o => o.name == "LevelThings"));
+        Assert.Single(Engine.Objects, o => o.name == "LevelThings");
     }
 
     [Fact]
