@@ -90,6 +90,10 @@ public class SocialTests : TestScene, IDisposable
     [Fact]
     public void TheOldLoginShowsFriendsScoresHighestFirst()
     {
+        FB.StandInScores.Clear();
+        FB.StandInScores["Stand-in Player"] = 900;
+        FB.StandInScores["Friend One"] = 12500;
+        FB.StandInScores["Friend Two"] = 3100;
         Menu();
         Assert.Equal("Waiting for Facebook...", Find("FriendName0").GetComponent<TextMesh>().text);
         Program.Tap("FBLogin");

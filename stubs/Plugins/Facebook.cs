@@ -2,7 +2,8 @@
 // HttpMethod, IFacebook, IOSFacebook, FBComponentFactory) and of the Android Facebook plugin's
 // FacebookAndroid.init. Reaches no network: calls are logged to FB.Sent / FacebookAndroid.Sent,
 // login succeeds unless FB.StandInRefusesLogin is set, and FB.API answers with a small JSON text
-// (a GET of .../scores: three players' scores, unsorted).
+// (a GET of .../scores: the players in FB.StandInScores, filled from the setting FB_SCORES, e.g.
+// "Ann=12500;Bob=3100", or by a test).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,7 +38,21 @@ public sealed class FB
     /// <summary>True after a successful Login; a test may set it to log the user in or out.</summary>
     public static bool IsLoggedIn { get; set; }
 
+    /// <summary>The app's players and their scores, as the scores query answers them.</summary>
+    public static readonly Dictionary<string, int> StandInScores = new Dictionary<string, int>();
+
     private static int nextPostId = 1;
+
+    static FB()
+    {
+        foreach (string entry in (System.Environment.GetEnvironmentVariable("FB_SCORES") ?? "").Split(';'))
+        {
+            string[] pair = entry.Split('=');
+            int score;
+            if (pair.Length == 2 && int.TryParse(pair[1], out score))
+                StandInScores[pair[0].Trim()] = score;
+        }
+    }
 
     public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
     {
@@ -80,7 +95,12 @@ public sealed class FB
             result = new FBResult("{\"id\":\"" + id + "\",\"post_id\":\"1000_" + id + "\"}", null);
         }
         else if (query.EndsWith("/scores"))
-            result = new FBResult("{\"data\":[{\"score\":900,\"user\":{\"name\":\"Stand-in Player\"}},{\"score\":12500,\"user\":{\"name\":\"Friend One\"}},{\"score\":3100,\"user\":{\"name\":\"Friend Two\"}}]}", null);
+        {
+            var entries = new List<string>();
+            foreach (KeyValuePair<string, int> player in StandInScores)
+                entries.Add("{\"score\":" + player.Value + ",\"user\":{\"name\":\"" + player.Key + "\"}}");
+            result = new FBResult("{\"data\":[" + string.Join(",", entries) + "]}", null);
+        }
         else
             result = new FBResult("{\"id\":\"1000\",\"name\":\"Stand-in Player\"}", null);
         if (callback != null)
