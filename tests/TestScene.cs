@@ -29,20 +29,10 @@ public abstract class TestScene
         LevelsManager.Levels_Career.Clear();
         LevelsManager.Levels_Multiplayer.Clear();
         LevelsManager.last_level = null;
-        // Engine.Reset sends no OnDisable, so the cars of an earlier test would still hear swipes.
-        TalvemexInputManager.Swipe = null;
         LevelsManager.CurrentMode = LevelMode.Endless;
-        // The friends' board subscribes in Start and leaves in OnDisable, which Reset does not send.
-        typeof(facebookMgr).GetField("Leaderboards", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         // ShopController and shopMgr subscribe to the billing events for good (the first one lives on).
         foreach (FieldInfo billing in typeof(GoogleIABManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
             if (typeof(Delegate).IsAssignableFrom(billing.FieldType)) billing.SetValue(null, null);
-        // The menu's listeners subscribe in Awake (MorePacks in its constructor) and leave in OnDestroy.
-        LevelChooser.levelChooserListener = null;
-        LockerLevel.lockers = null;
-        MusicONOFF.TurnOnOf = null;
-        _Menu_LeveL_EventDispatcher.ShowHandler = _Menu_LeveL_EventDispatcher.HideHandler = null;
-        LicensePlatesManager.OnChangePlateEvent = null;
     }
 
     /// <summary>

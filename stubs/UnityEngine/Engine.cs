@@ -12,7 +12,7 @@
 //   void Frame()                                  runs one frame
 //   void Run(float realSeconds)                   runs frames of FrameStep (stops early once Quit was asked)
 //   void Seed(int seed)                           restarts Random's sequence
-//   void Reset()                                  destroys everything (no messages), clears queues, time back to 0
+//   void Reset()                                  destroys everything (scene objects as an unload does), clears queues, time back to 0
 //   IEnumerable<GameObject> Objects               live scene objects (not prefabs), active or not
 //   bool QuitRequested                            set by Application.Quit
 //   int FrameCount                                frames run since start or Reset
@@ -160,6 +160,10 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // The scene's objects go as a scene unload takes them (OnDisable, OnDestroy), so their
+            // scripts leave the static events they joined; then everything else goes silently.
+            foreach (GameObject go in _objects.ToArray())
+                if (!go.destroyed && !go.isPrefab && (object)go.transform.parent == null) DestroyNow(go);
             foreach (GameObject go in _objects)
             {
                 go.destroyed = true;
