@@ -4,7 +4,7 @@ using UnityEngine;
 /// The main menu scene (LevelsManager.MainMenuName). The input camera carries MainMenuCameraManager
 /// and moves between the screen markers "0Main", "1Garage", "2Stores", "3Missions" (each a
 /// MenuCamera 30 units apart, its screen root 10 units in front); a hidden screen's root is inactive.
-/// The Play buttons (endless panel and missions panel) run the chosen level with Level.Run.
+/// Each Play button (main screen, road switch, missions panel) runs the level its screen shows with Level.Run.
 /// </summary>
 public static partial class Scenes
 {
@@ -82,7 +82,9 @@ public static partial class Scenes
         // The older two-road switch with its own Play button, covered by its locker while locked.
         var road = Button<LevelChoose>("Road", main, -6, 0);
         road.level = Text("RoadName", road.transform);
-        Label(Button<Play>("PlayRoad", main, -4, 0), "PLAY ROAD");
+        var playRoad = Button<Play>("PlayRoad", main, -4, 0);
+        playRoad.road = true;
+        Label(playRoad, "PLAY ROAD");
         road.locker = Button<Touchable>("RoadLocker", main, -4, 0).gameObject;
         road.locker.transform.localPosition = new Vector3(-4, 0, -1);
         Label(road.locker.GetComponent<Touchable>(), "LOCKED");
@@ -184,6 +186,7 @@ public static partial class Scenes
         panel.Locked = Text("MissionLocked", panel.transform, "LOCKED: GET THE PREVIOUS REWARD").gameObject;
         panel.SuperLocker = Text("ComingSoon", panel.transform, "COMING SOON").gameObject;
         panel.PlayButton = Button<Play>("PlayMission", panel.transform, 0, -2).gameObject;
+        panel.PlayButton.GetComponent<Play>().mission = panel;
         Label(panel.PlayButton.GetComponent<Play>(), "PLAY MISSION");
         panel.NextLeft = Button<MissionChooseNext>("MissionLeft", panel.transform, -4, -2);
         Label(panel.NextLeft, "<");

@@ -75,11 +75,15 @@ public class MenuTests : TestScene
         Menu();
         Tap("Road");
         Assert.Equal("STORM DRAIN locked", TextOf("RoadName"));
-        Assert.Equal(2, LevelsManager.currentEndlessLevelId);
         Tap("PlayRoad");
         Assert.Equal(Scenes.First, Application.loadedLevelName);
+        // The main Play runs the level the choosers mark, not the locked road.
+        Assert.True(Shown("Chosen0"));
+        Tap("Play");
+        Assert.Same(LevelsManager.Levels_Endless[0], GameSettings.previousLevel);
 
         LevelsManager.Levels_Endless[2].SetLevel_accesible();
+        Menu();
         Tap("Road", "Road");
         Assert.Equal("STORM DRAIN", TextOf("RoadName"));
         Assert.False(Shown("RoadLocker"));
