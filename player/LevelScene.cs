@@ -36,6 +36,8 @@ public static partial class Scenes
         var dummy = LevelBody("CarDummy", "Untagged", new Vector3(2, 1.2f, 4));
         dummy.AddComponent<Rigidbody>();
         dummy.AddComponent<CarMovement>();
+        dummy.AddComponent<CarCollisions>();
+        dummy.AddComponent<Parametrs>();
         player.carDummyPrefab = LevelPrefab(dummy);
         Add<MusicInLevel>("LevelMusic").gameObject.AddComponent<AudioSource>();
 
@@ -243,6 +245,7 @@ public static partial class Scenes
         g.licznikRepairMe = Text("RepairCountdown", g.saveMe.transform).gameObject.AddComponent<TimeCount>();
         g.licznikRepairMe.onFinished = giveUp;
         var repairPanel = Add<RatingListener>("RepairPanel", g.saveMe.transform);
+        repairPanel.id = 1;
         g.M_CarIsSmashed_D__tittle_text_mesh = Text("SmashedTitle", repairPanel.transform);
         LevelButton<RepairByHealthPacks>("Repair", repairPanel.transform);
         var saveMe = LevelButton<SaveMeMenu>("SaveMe", repairPanel.transform);
@@ -257,6 +260,7 @@ public static partial class Scenes
         g.M_OutOfHP_D__tittle_text_mesh = Text("OutOfHealthTitle", noPacks.transform);
         var healthPacks = LevelButton<BuyPackes>("HealthPacks", noPacks.transform);
         healthPacks.previousMenu = g.saveMe;
+        healthPacks.type = itemTypes.Health;
         var buyHealth = LevelButton<FullHealthBuyButton>("BuyHealth", LevelOffer<FullHealthPackAdd>("Health", noPacks.transform));
         buyHealth.buyPanel = buyHealth.transform.parent.gameObject;
         buyHealth.price = 1000;

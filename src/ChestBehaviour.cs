@@ -255,6 +255,7 @@ public class ChestBehaviour : MonoBehaviour
 					}
 				}
 				GameSettings.saveMyster();
+				PlayerSettings.onLevel_mysteryBox++;
 				DischargeChest();
 				break;
 			
@@ -267,18 +268,21 @@ public class ChestBehaviour : MonoBehaviour
 				// damageResistance.
 				if (PlayerManager.instance.damage > 0.001f) PlayerManager.instance.damage = -(1.05f / PlayerManager.instance._parametrs.damageResistance);
 				GameSettings.health += 1;
+				PlayerSettings.onLevel_health++;
 				DischargeChest();
 				break;
 			
 			case ChestType.boost:			//	Нитро
 				PlayerManager.instance.allerter.GetComponent<Allerts>().nitroAllert();
 				PlayerManager.instance.Nitro.addNitro(1);
+				PlayerSettings.onLevel_boost++;
 				DischargeChest();
 				break;
 			
 			case ChestType.gold:			//	Деньги
 				PlayerManager.instance.allerter.GetComponent<Allerts>().goldAllert();
 				PlayerManager.Score.AddChestScore(1);
+				PlayerSettings.onLevel_gold++;
 				DischargeChest();
 				break;
 			
@@ -290,6 +294,7 @@ public class ChestBehaviour : MonoBehaviour
 						Shake(false);
 						PlayerManager.instance.allerter.GetComponent<Allerts>().damageAllert();
 						PlayerManager.instance.damage += PlayerManager.instance.carCollisions.chestDamage * 1.33f;			
+						PlayerSettings.onLevel_dmg++;
 						DischargeChest();
 					}
 				}
@@ -301,6 +306,7 @@ public class ChestBehaviour : MonoBehaviour
 					Shake(true);                 
 					PlayerManager.instance.allerter.GetComponent<Allerts>().damageAllert();
 					PlayerManager.instance.damage += PlayerManager.instance.carCollisions.chestDamage * 2f;
+					PlayerSettings.onLevel_dmg++;
 					DischargeChest();
 				}
 				break;
@@ -312,6 +318,7 @@ public class ChestBehaviour : MonoBehaviour
 					Shake(true);
 					PlayerManager.instance.allerter.GetComponent<Allerts>().damageAllert();
 					PlayerManager.instance.damage += PlayerManager.instance.carCollisions.chestDamage * 1f;
+					PlayerSettings.onLevel_dmg++;
 				}
 				break;
 

@@ -78,7 +78,7 @@ public class GameSettings : PlayerSettings
     /// </summary>
     public static int CashErnedForNewScore
     {
-        get { return score; }
+        get { return PlayerManager.Score.value; }
     }
 
     public static bool IsKM

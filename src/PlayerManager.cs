@@ -357,6 +357,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
     {
         GameSettings.speed = 0;
         GameSettings.score = 0;
+        GameSettings.zeroOnLevelCollected();
         CarPrefabsContainer.instance.load();
         carPrefab = CarPrefabsContainer.instance[GameSettings.carPrefab].gameObject;
         player = Instantiate(carPrefab, Vector3.zero + Vector3.right*CarMovement.TrackToX(2) + Vector3.up * 0.001f, Quaternion.Euler(0, 0, 0)) as GameObject;

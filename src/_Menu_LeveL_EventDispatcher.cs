@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Tells the Hard_Menu_Event_Listener objects what changed: UpdateHandler carries the id of the
-/// value, 0 score, 1 boost, 2 gas fill, 3 total score (cash). ShowHandler and HideHandler carry a
+/// value, 0 score, 1 boost or health packs (the save-me window's panels), 2 gas fill, 3 total score (cash). ShowHandler and HideHandler carry a
 /// menu camera id.
 /// </summary>
 public class _Menu_LeveL_EventDispatcher : MonoBehaviour
@@ -18,6 +18,11 @@ public class _Menu_LeveL_EventDispatcher : MonoBehaviour
     }
 
     public void UpdateBoost()
+    {
+        Raise(1);
+    }
+
+    public void UpdateHealth()
     {
         Raise(1);
     }

@@ -44,6 +44,11 @@ public class LevelWindowTests : LevelTest
         Assert.Equal(0f, Run.damage);
         Assert.True(Run.carMovement.enabled);
         Assert.True(Run.player.rigidbody.velocity.z > 20);
+
+        // The next crash finds no pack left: the out-of-health panel instead of the repair.
+        Crash();
+        Assert.False(Named("RepairPanel").activeSelf);
+        Assert.True(Named("NoPacksPanel").activeSelf);
     }
 
     [Fact]

@@ -168,6 +168,7 @@ public class MenuTests : TestScene
         for (int i = 11; i <= 13; i++) Achievements.ListOfAchievements[i].have = false;
         PlayerSettings.totalScore = 9800;
         PlayerSettings.score = 300;
+        typeof(PlayerManager.Score).GetField("_Score", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 300.0);
         PlayerSettings.isScoreRecord = true;
         PlayerSettings.isSpeedRecord = false;
         PlayerSettings.doublePack = 0;
@@ -185,6 +186,33 @@ public class MenuTests : TestScene
         Assert.Equal(150, PlayerPrefs.GetInt("ooLG", 0));
         Assert.Equal("300", TextOf("EarnedCash"));
         Assert.True(Shown("RecordScreen") && !Shown("ShareScreen"));
+    }
+
+    [Fact]
+    public void ARunCountsEachChestItPicksUpFromZeroAndResultsShowThem()
+    {
+        PlayerSettings.onLevel_gold = 30;
+        PlayerSettings.onLevel_boost = 26;
+        WorldManager.rand = new System.Random(1);
+        Menu();
+        Tap("QuickStart");
+        Engine.Run(1);
+        Assert.Equal(0, PlayerSettings.onLevel_gold + PlayerSettings.onLevel_boost);
+        foreach (ChestType type in new[] { ChestType.gold, ChestType.boost })
+        {
+            Vector3 car = PlayerManager.instance.player.transform.position;
+            GameObject chest = ChestManager.instance.GetFree(type);
+            chest.transform.position = new Vector3(car.x, 0.675f, car.z + 15);
+            chest.GetComponent<ChestBehaviour>().SetUpStacionaryBase();
+            Engine.Run(0.5f);
+        }
+        Assert.True(PlayerSettings.onLevel_gold >= 1 && PlayerSettings.onLevel_boost >= 1);
+        int gold = PlayerSettings.onLevel_gold, boost = PlayerSettings.onLevel_boost;
+        Tap("PauseButton", "ExitToMenu");
+        Engine.Frame();
+        Tap("Results");
+        Assert.Equal(gold.ToString(), TextOf("RunGold"));
+        Assert.Equal(boost.ToString(), TextOf("RunBoost"));
     }
 
     [Fact]

@@ -72,8 +72,15 @@ public class MissionTests : TestScene
         Gui.SuccessfulLevelMenuAtCareer();
         Assert.Equal(15000, GameSettings.Cash);
 
+        // The window shows the cash the run earns, which the save on the way out adds.
+        int earned = PlayerManager.Score.value;
+        Assert.True(earned > 0);
+        Engine.Frame();
+        Assert.Equal(earned.ToString(), Engine.Objects.First(o => o.name == "CompletedCash").GetComponent<TextMesh>().text);
+
         Assert.True(Program.Tap("CompletedExit"));
         Engine.Frame();
+        Assert.Equal(15000 + earned, GameSettings.Cash);
         Assert.True(Program.Tap("Missions"));
         Assert.Equal("MISSION 2:", Engine.Objects.First(o => o.name == "MissionLabel").GetComponent<TextMesh>().text);
         Assert.Contains(Engine.Objects, o => o.name == "PlayMission" && o.activeInHierarchy);
