@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Debug switches, all off in the program. Scripts read the instance flags through
-/// SingletonBehaviour&lt;DebugManager&gt;.instance, and the analytics services' switches statically.
+/// Debug switches, all off in the program, and the analytics services' switches, on. Scripts read
+/// the instance flags through SingletonBehaviour&lt;DebugManager&gt;.instance, the services' statically.
 /// </summary>
 public class DebugManager : MonoBehaviour
 {
-    public static bool SWRVE_ON = false;
-    public static bool LEANPLUM_ON = false;
+    public static bool SWRVE_ON = true;
+    public static bool LEANPLUM_ON = true;
 
     public bool debug_mode = false;
     /// <summary>

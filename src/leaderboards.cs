@@ -27,8 +27,11 @@ public class leaderboards : MonoBehaviour {
 		}
 	}
 
-	void Start () {
+	void OnEnable () {
 		facebookMgr.Leaderboards += OnLeaderboards;
+	}
+
+	void Start () {
 		for(int i=0; i<5; i++)												//kasuje "pozycje" na leaderboard
 		{
 			users[i].GetComponent<MeshRenderer>().enabled= false;

@@ -21,14 +21,14 @@ public class SocialTests : TestScene, IDisposable
         GameSettings.fo_fanpage_liked = 0;
         EventTrackManager.Inicialized = true;
         EventTrackManager.last_roadblock = EventTrackManager.last_video_try = "none";
-        DebugManager.SWRVE_ON = true;
         SwrveSDK.Sent.Clear();
         Leanplum.Sent.Clear();
     }
 
     public void Dispose()
     {
-        DebugManager.SWRVE_ON = DebugManager.LEANPLUM_ON = EventTrackManager.Inicialized = false;
+        DebugManager.SWRVE_ON = DebugManager.LEANPLUM_ON = true;
+        EventTrackManager.Inicialized = false;
         FB.IsLoggedIn = FB.StandInRefusesLogin = false;
     }
 
@@ -96,6 +96,9 @@ public class SocialTests : TestScene, IDisposable
         FB.StandInScores["Friend Two"] = 3100;
         Menu();
         Assert.Equal("Waiting for Facebook...", Find("FriendName0").GetComponent<TextMesh>().text);
+        // A visit to another screen hides the board for a while; it still fills after the login.
+        Program.Tap("Store");
+        Program.Tap("BackStores");
         Program.Tap("FBLogin");
         Engine.Frame();
         var names = Enumerable.Range(0, 3).Select(i => Find("FriendName" + i).GetComponent<TextMesh>().text);
@@ -182,16 +185,16 @@ public class SocialTests : TestScene, IDisposable
     public void ARoadblockNamesTheActionsAfterItAndEachServiceGetsEventsOnlyWhenOn()
     {
         Menu();
+        Leanplum.Sent.Clear();
         EventTrackManager.instance.Crash();
         EventTrackManager.instance.BuyGold();
         Assert.Equal(new[] { "[Swrve] event roadblock.crash", "[Swrve] event roadblock.crash.buy_gold" }, SwrveSDK.Sent);
-        Assert.Empty(Leanplum.Sent);
+        Assert.Equal(new[] { "[Leanplum] track roadblock.crash", "[Leanplum] track roadblock.crash.buy_gold" }, Leanplum.Sent);
 
         DebugManager.SWRVE_ON = false;
-        DebugManager.LEANPLUM_ON = true;
         EventTrackManager.instance.RoadBlock("out_of_health");
         EventTrackManager.instance.RepairAfterRoadblock();
-        Assert.Equal(new[] { "[Leanplum] track roadblock.out_of_health", "[Leanplum] track roadblock.out_of_health.repair" }, Leanplum.Sent);
+        Assert.Equal(new[] { "[Leanplum] track roadblock.out_of_health", "[Leanplum] track roadblock.out_of_health.repair" }, Leanplum.Sent.Skip(2));
         Assert.Equal(2, SwrveSDK.Sent.Count);
     }
 
