@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Tells the Hard_Menu_Event_Listener objects what changed: UpdateHandler carries the id of the
-/// value, 0 score, 1 boost or health packs (the save-me window's panels), 2 gas fill, 3 total score (cash). ShowHandler and HideHandler carry a
-/// menu camera id.
+/// value, 0 score, 1 boost or health packs (the save-me window's panels), 2 gas fill, 3 total
+/// score (cash). ShowHandler and HideHandler carry a menu camera id.
 /// </summary>
 public class _Menu_LeveL_EventDispatcher : MonoBehaviour
 {
