@@ -63,8 +63,8 @@ public class AdColonyController : SingletonBehaviour<AdColonyController>
 		AdColony.OnVideoFinished += OnVideoFinished;
 		AdColony.OnAdAvailabilityChange += OnAvailabilityChange;
 
-		// Every zone used later must be passed here; the "test" zone is not among them, and its
-		// key is read only when the debug flag is set.
+		// Every zone used later must be passed here, the "test" zone too, whose key is read only
+		// when the debug flag is set.
 		AdColony.Configure(
 			PluginsConfiguration.applicationVersion, 
 			PluginsConfiguration.adColonyAppID, 
@@ -72,7 +72,8 @@ public class AdColonyController : SingletonBehaviour<AdColonyController>
 			PluginsConfiguration.adColonyZones["fuelUp"],
 			PluginsConfiguration.adColonyZones["cash"],
 			PluginsConfiguration.adColonyZones["nitro"],
-			PluginsConfiguration.adColonyZones["shield"]);
+			PluginsConfiguration.adColonyZones["shield"],
+			PluginsConfiguration.adColonyZones["test"]);
 
 	}
 

@@ -36,9 +36,9 @@ public class EventTrackManager : SingletonBehaviour<EventTrackManager> {
 	/// Day thresholds for Send_Dont_Buy_For, checked from the largest down.
 	/// </summary>
 	List<int> not_buy_days = new List<int>() { 1,3,5,7,15,30,45,60,90 };
-	List<string> times_to_string = new List<string>() { "1mn", "2mn", "4mn", "8mn", "10mn", "15mn"};
+	List<string> times_to_string = new List<string>() { "1mn", "2mn", "3mn", "4mn", "8mn", "10mn", "15mn"};
 	List<int> totalGameplayTimes = new List<int>(){ 5, 10, 15, 25, 50, 100, 200, 500};
-	List<string> totalGameplayTimesToString = new List<string>(){ "5", "10", "15", "25", "50", "100", "250", "500" };
+	List<string> totalGameplayTimesToString = new List<string>(){ "5", "10", "15", "25", "50", "100", "200", "500" };
 
 	/// <summary>
 	/// Walks from the largest threshold down and sends one total_gameplays event for each threshold
@@ -89,8 +89,7 @@ public class EventTrackManager : SingletonBehaviour<EventTrackManager> {
 		// Moves at most one step per call, so thresholds passed together go out on successive
 		// frames. The iterator is static and is never reset in this class.
 		if (time_event_iterator < times.Count && Time.realtimeSinceStartup > times[time_event_iterator]){
-			// times has one more entry than times_to_string. Past the last label the iterator
-			// still advances, but nothing is sent.
+			// times and times_to_string pair by index.
 			if (time_event_iterator < times_to_string.Count){
 				EventTrackManager.EventSender.NamedEvent.Send("time_event","inapp_time", times_to_string[time_event_iterator]);
 			}
@@ -127,8 +126,8 @@ public class EventTrackManager : SingletonBehaviour<EventTrackManager> {
 
 		string result = succes? "success" : "failure";
 		Dictionary<string,string> payload = new Dictionary<string, string>();
-		EventTrackManager.EventSender.GameplayEvent.Send(LevelsManager.CurrentMode.ToString(), "stars_"+GameSettings.lastStars.ToString(), "level_" + LevelsManager.currentLevelNumber.ToString(), "success");
-		EventTrackManager.EventSender.GameplayEvent.Send(LevelsManager.CurrentMode.ToString(), "level_" + LevelsManager.currentLevelNumber.ToString(), "success");
+		EventTrackManager.EventSender.GameplayEvent.Send(LevelsManager.CurrentMode.ToString(), "stars_"+GameSettings.lastStars.ToString(), "level_" + LevelsManager.currentLevelNumber.ToString(), result);
+		EventTrackManager.EventSender.GameplayEvent.Send(LevelsManager.CurrentMode.ToString(), "level_" + LevelsManager.currentLevelNumber.ToString(), result);
 	}
 
 	public void OutOfGas(){
@@ -375,6 +374,7 @@ public class EventTrackManager : SingletonBehaviour<EventTrackManager> {
 		// only while share_score_ft reads 0.
 		update_user_information.Add("last_session_when_facebook.share_score", GameSettings.Number_of_sessions.ToString());
 		if (PlayerPrefs.GetInt("share_score_ft",0) == 0){
+			PlayerPrefs.SetInt("share_score_ft",1);
 			update_user_information.Add("session_when_first_facebook.share_score", GameSettings.Number_of_sessions.ToString());
 		}
 		if (DebugManager.SWRVE_ON)
@@ -388,6 +388,7 @@ public class EventTrackManager : SingletonBehaviour<EventTrackManager> {
 
 		update_user_information.Add("last_session_when_facebook.tell_your_friends", GameSettings.Number_of_sessions.ToString());
 		if (PlayerPrefs.GetInt("tell_your_friends_ft",0) == 0){
+			PlayerPrefs.SetInt("tell_your_friends_ft",1);
 			update_user_information.Add("session_when_first_facebook.tell_your_friends", GameSettings.Number_of_sessions.ToString());
 		}
 		if (DebugManager.SWRVE_ON)
@@ -400,6 +401,7 @@ public class EventTrackManager : SingletonBehaviour<EventTrackManager> {
 		Dictionary<string,string> update_user_information = new Dictionary<string, string>();
 		update_user_information.Add("last_session_when_facebook.become_a_fan", GameSettings.Number_of_sessions.ToString());
 		if (PlayerPrefs.GetInt("become_a_fan_ft",0) == 0){
+			PlayerPrefs.SetInt("become_a_fan_ft",1);
 			update_user_information.Add("session_when_first_facebook.become_a_fan", GameSettings.Number_of_sessions.ToString());
 		}
 		if (DebugManager.SWRVE_ON)

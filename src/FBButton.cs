@@ -178,6 +178,8 @@ public class FBButton : MenuButtonSWRVE {
 	{
 		base.OnTouch ();
 		
+		processing = true;
+		OnLoading();
 		Assignment();
 	}
 

@@ -259,7 +259,7 @@ public class FeedBack : MonoBehaviour
 	/// </summary>
 	IEnumerator RegisterOnServer()
 	{
-		 string url = "http://feedback.example/facebook/webservice/feedback.php?";
+		 string url = "https://feedback.example/facebook/webservice/feedback.php?";
 		 WWWForm form = new WWWForm();
 		 form.AddField("name", Name);
 		 form.AddField("email", Email);
@@ -269,7 +269,7 @@ public class FeedBack : MonoBehaviour
 		     
 		 WWW www = new WWW(url, form);
 		 yield return www;
-		 Debug.Log("Name::"+Name+"Email:::"+Email+"Feedback::"+feedback+"Rate::::"+rate_point);
+		 Debug.Log("Rate::::"+rate_point);
 	}
 	
 	void TextfieldBox()

@@ -112,7 +112,7 @@ public class FlurryController : SingletonBehaviour<FlurryController> {
 			parameters.Add("level_number", Application.loadedLevel.ToString());
 			// Formatted as minutes:seconds. For example, 125 s gives 125/60 ≈ 2.08, shown as "02",
 			// and 125%60 = 5, shown as "05", so "02:05".
-			parameters.Add("app_runtime", (Time.realtimeSinceStartup / 60).ToString("00") + ":" + (Time.realtimeSinceStartup % 60).ToString("00"));
+			parameters.Add("app_runtime", ((int)(Time.realtimeSinceStartup / 60)).ToString("00") + ":" + ((int)(Time.realtimeSinceStartup % 60)).ToString("00"));
 			parameters.Add("app_version", SingletonBehaviour<FlurryController>.instance.gameVersion);
 			parameters.Add("cash", GameSettings.Cash.ToString());
 			parameters.Add("product_id",  productId);
@@ -161,7 +161,7 @@ public class FlurryController : SingletonBehaviour<FlurryController> {
 			Dictionary<string,string> parameters = new Dictionary<string, string>();
 
 			parameters.Add("iap_screen_shown_count", timesShown.ToString());
-			parameters.Add("app_runtime", (Time.realtimeSinceStartup / 60).ToString("00") + ":" + (Time.realtimeSinceStartup % 60).ToString("00"));
+			parameters.Add("app_runtime", ((int)(Time.realtimeSinceStartup / 60)).ToString("00") + ":" + ((int)(Time.realtimeSinceStartup % 60)).ToString("00"));
 			parameters.Add("app_version", SingletonBehaviour<FlurryController>.instance.gameVersion);
 			// Needs the FacebookController instance to exist when this is called.
 			parameters.Add("fb_is_logged", SingletonBehaviour<FacebookController>.instance.loggedIn.ToString());
@@ -201,7 +201,7 @@ public class FlurryController : SingletonBehaviour<FlurryController> {
 			Dictionary<string,string> parameters = new Dictionary<string, string>();
 			
 			parameters.Add("iap_screen_shown_count", timesShown.ToString());
-			parameters.Add("app_runtime", (Time.realtimeSinceStartup / 60).ToString("00") + ":" + (Time.realtimeSinceStartup % 60).ToString("00"));
+			parameters.Add("app_runtime", ((int)(Time.realtimeSinceStartup / 60)).ToString("00") + ":" + ((int)(Time.realtimeSinceStartup % 60)).ToString("00"));
 			parameters.Add("app_version", SingletonBehaviour<FlurryController>.instance.gameVersion);
 			parameters.Add("fb_is_logged", SingletonBehaviour<FacebookController>.instance.loggedIn.ToString());
 			parameters.Add("game_sessions", gameSessions.ToString());
@@ -240,7 +240,7 @@ public class FlurryController : SingletonBehaviour<FlurryController> {
 			Dictionary<string,string> parameters = new Dictionary<string, string>();
 			
 			parameters.Add("iap_screen_shown_count", timesShown.ToString());
-			parameters.Add("app_runtime", (Time.realtimeSinceStartup / 60).ToString("00") + ":" + (Time.realtimeSinceStartup % 60).ToString("00"));
+			parameters.Add("app_runtime", ((int)(Time.realtimeSinceStartup / 60)).ToString("00") + ":" + ((int)(Time.realtimeSinceStartup % 60)).ToString("00"));
 			parameters.Add("app_version", SingletonBehaviour<FlurryController>.instance.gameVersion);
 			parameters.Add("fb_is_logged", SingletonBehaviour<FacebookController>.instance.loggedIn.ToString());
 			parameters.Add("game_sessions", gameSessions.ToString());
@@ -276,7 +276,7 @@ public class FlurryController : SingletonBehaviour<FlurryController> {
 			parameters.Add("level_number", LevelsManager.currentEndlessLevelId.ToString());
 			// Duration uses the same minutes:seconds format. durationFirstTime is sent as plain
 			// seconds with two digits.
-			parameters.Add("duration", (duration / 60).ToString("00") + ":" + (duration % 60).ToString("00"));
+			parameters.Add("duration", ((int)(duration / 60)).ToString("00") + ":" + ((int)(duration % 60)).ToString("00"));
 			parameters.Add("duration_first_time", durationFirstTime.ToString("00"));
 			parameters.Add("score", score.ToString());
 			parameters.Add("coins_earned", coinsEarned.ToString());

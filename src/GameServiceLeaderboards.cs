@@ -32,7 +32,7 @@ public class GameServiceLeaderboards : MenuButtonSWRVE {
 		// SCORE and SPEED.
 		if(type == LeaderboardsType.SCORE)
 		{
-			SWRVE_NamedEvent 		= "leaderboards.speed";
+			SWRVE_NamedEvent 		= "leaderboards.score";
 			
 			if(PlayGameServices.isSignedIn())
 			{
@@ -48,7 +48,7 @@ public class GameServiceLeaderboards : MenuButtonSWRVE {
 		}
 		else if(type == LeaderboardsType.SPEED)
 		{
-			SWRVE_NamedEvent 		= "leaderboards.score";
+			SWRVE_NamedEvent 		= "leaderboards.speed";
 			
 			if(PlayGameServices.isSignedIn())
 			{

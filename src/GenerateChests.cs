@@ -64,7 +64,7 @@ public class GenerateChests : MonoBehaviour
             return;
 
 		go.transform.position = transform.position;
-        go.transform.InverseTransformPoint(spawnPoint);
+        go.transform.position = transform.TransformPoint(spawnPoint);
 		go.transform.localRotation = Quaternion.identity * Quaternion.Euler(0, (float)_rand.NextDouble()*360f, 0) ;
 		go.GetComponent<ChestBehaviour>().lane = 0;
 		go.GetComponent<ChestBehaviour>().SetUpDynamic();

@@ -68,8 +68,11 @@ public class GuiManager : SingletonBehaviour<GuiManager> {
 
 
 
+    bool started;
+
     void Start()
     {
+        started = true;
 
 	HideAll_AndShow(null, HudBehavior.SHOW_HUD);
 
@@ -83,9 +86,9 @@ public class GuiManager : SingletonBehaviour<GuiManager> {
     }
     void OnEnable()
     {
-        // Re-enabling reruns the full Start setup, including the tutorial and the first mission
-        // check.
-        Start();
+        // Re-enabling (not the first enable, which Start follows) reruns the full Start setup,
+        // including the tutorial and the first mission check.
+        if (started) Start();
     }
 	public void Back(GameObject backMenu) { 
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Constructing a Level registers it in the list for its type. Its id is the list count at that
@@ -204,13 +205,12 @@ public class LevelsManager : MonoBehaviour {
 		public static ModeStat Multiplayer = new ModeStat( Level.LevelType.multiplayer );
 
 		/// <summary>
-		/// Scans only Levels_Endless, so for the Career and Multiplayer stats no level matches the
-		/// type and the result is 0.
+		/// Scans the levels of all modes for those of this stat's type.
 		/// </summary>
 		public int TopReachedLevel{
 			get{
 				int max = 0;
-				foreach( Level level in LevelsManager.Levels_Endless ){
+				foreach( Level level in LevelsManager.Levels_Endless.Concat(LevelsManager.Levels_Career).Concat(LevelsManager.Levels_Multiplayer) ){
 					if( level.type == type && level.levelStatistic.Attempts > 0 ){
 						max = (level.id > max)? level.id : max;
 					}

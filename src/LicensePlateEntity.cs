@@ -31,7 +31,7 @@ public class LicensePlate : MonoBehaviour {
 
 	void Start(){
 		foreach( var o in licensePlates ){
-			o.SetActive(true);
+			o.SetActive(LicensePlatesManager.currentPlate.showPlate);
 		}
 	}
 }

@@ -32,6 +32,7 @@ public class MissionPanel : MonoBehaviour {
 	
 	void Awake()
 	{
+		_instance = this;
 		NextLeft.mpParent = this;
 		NextRight.mpParent = this;
 	}

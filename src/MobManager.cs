@@ -245,6 +245,7 @@ public class MobManager : MonoBehaviour {
 			// first loop enumerates it.
 			foreach (ActiveMob item in _toRemove) {
 				_mobs.Remove(item);
+				MobBinder.Remove(item);
 				// The lane count is taken from the mob's current x, so it stays balanced only if
 				// the mob is still in the lane it was spawned in.
 				_lanePopulation[(int)CarMovement.XToTrack(item.transform.position.x)]--;
@@ -267,10 +268,9 @@ public class MobManager : MonoBehaviour {
 	private void UpdateSpeed() {
 		{
 			foreach (ActiveMob p in _mobs) {
-				// This returns rather than continuing, so the first police mob in the list stops
-				// the update for every mob after it.
+				// Police mobs are skipped; every other mob is updated.
 				if (p.police != null)
-					return;
+					continue;
 				p.transform.gameObject.GetComponent<MoveItForward>().velocity = speedPlayerScale() * LaneMultipler((int)CarMovement.XToTrack(p.transform.position.x));
 			}
 		}
@@ -507,9 +507,7 @@ public class MobManager : MonoBehaviour {
 				if(obstacleRepeater <= 0) {
 					obstacleGenerationType = 0;
 				}
-				// Returning skips the _lastChest update below, so the gap re-enters at once on the
-				// next frame until its repeats run out.
-				return;
+				break;
 			case 2: //синус волна
 				// Alternating between lanes 0,2 and 1,3 on each wave makes the weaving pattern.
 				int evenOdd = obstacleRepeater % 2;

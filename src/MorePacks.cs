@@ -28,8 +28,6 @@ public class MorePacks : SingletonBehaviour<MorePacks>
     MorePacks()
         : base()
     {
-        _Menu_LeveL_EventDispatcher.ShowHandler += Show;
-        _Menu_LeveL_EventDispatcher.HideHandler += Hide;
     }
 
 
@@ -154,6 +152,8 @@ public class MorePacks : SingletonBehaviour<MorePacks>
     /// </summary>
     void Awake()
     {
+        _Menu_LeveL_EventDispatcher.ShowHandler += Show;
+        _Menu_LeveL_EventDispatcher.HideHandler += Hide;
         if (MainMenuControler.instance)
         {
             GetIdFromCamera();
@@ -165,7 +165,7 @@ public class MorePacks : SingletonBehaviour<MorePacks>
     }
 
     /// <summary>
-    /// The constructor subscribed Show and Hide, so they are removed here to stop calls on a
+    /// Awake subscribed Show and Hide, so they are removed here to stop calls on a
     /// destroyed object.
     /// </summary>
     void OnDestroy()

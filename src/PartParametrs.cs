@@ -11,8 +11,7 @@ public class PartParametrs : MonoBehaviour
 
     int _id = -1;
     /// <summary>
-    /// The first read with no id set assigns the next counter value but returns -1; later reads
-    /// return that value.
+    /// The first read with no id set assigns the next counter value; every read returns that value.
     /// </summary>
     public int id
     {
@@ -22,7 +21,6 @@ public class PartParametrs : MonoBehaviour
             {
                 _id = inicializedCount++;
                 setUp = true;
-                return -1;
             }
             return _id;
         }

@@ -109,9 +109,8 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
                 if (_damage < value)
                 {
                   if(untouchable_so_far){AchievementNODMGcheck();untouchable_so_far=false;}
-                    // _damage is still the old value here, and _damage - value is negative on a
-                    // rise, so this always picks 3.
-                    CameraManager.instance.Shake(0.2f, _damage - value > 0.2f ? 5 : 3, 0.7f);
+                    // _damage is still the old value here: a rise of more than 0.2 picks 5.
+                    CameraManager.instance.Shake(0.2f, value - _damage > 0.2f ? 5 : 3, 0.7f);
                     SingletonBehaviour<GuiManager>.instance.damageShake = 0.04f;
                 }
                 _damage = value;
@@ -796,7 +795,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
     void OnDestroy()
     {
         int levelID = LevelsManager.currentEndlessLevelId;
-        bool first_time_played_level = PlayerPrefs.GetInt("first time level played" + LevelsManager.currentEndlessLevelId, 1) == 1;
+        bool first_time_played_level = PlayerPrefs.GetInt("firstLL" + levelID, 1) == 1;
 
         PlayerPrefs.SetInt("firstLL" + levelID, 0);
 

@@ -243,9 +243,8 @@ public class PlayerSettings
 
     public static void loadIsKM()
     {
-        // The default 0 means a fresh install reads as miles until the unit is saved, even though
-        // the field starts as true.
-        int temp = PlayerPrefs.GetInt("KM", 0);
+        // The default 1 keeps a fresh install in kilometres, as the field starts, until the unit is saved.
+        int temp = PlayerPrefs.GetInt("KM", 1);
 
         isKM = (temp == 1);
     }

@@ -40,6 +40,7 @@ public class ResizeOnEnable : MonoBehaviour
 				return;
 			}
 		}
+		waitForInitDependencies = false;
 		time = 0;
 
 		switch(type)

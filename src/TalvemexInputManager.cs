@@ -265,14 +265,11 @@ public class TalvemexInputManager : MonoBehaviour {
 
 		if (Physics.Raycast(ray, out hitInfo, 150, layerMask)) {
 
-			touchables = new Touchable[1];
-
 			GameObject go = hitInfo.transform.gameObject;
 
-			// If the hit object has no Touchable the array holds null, which callers then
-			// dereference.
+			// A hit object with no Touchable gives an empty array.
 			touchable = go.GetComponent<Touchable>();
-			touchables[0] = touchable;
+			touchables = (touchable != null) ? new Touchable[] { touchable } : new Touchable[0];
 		
 		} else {
 		

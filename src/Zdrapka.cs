@@ -50,6 +50,7 @@ public class Zdrapka : MonoBehaviour {
     public void NewBonus()
     {
         PlayerPrefs.SetString("lastTime", CurrentTime.ToBinary().ToString());
+        lastTime = CurrentTime;
         if (!newBoard) return;
         newBoard = false;
 

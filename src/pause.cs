@@ -68,7 +68,8 @@ public class pause: MenuButton
 	
 	override public void OnTouch()
 	{
-		// Touches are ignored once the player is killed.
+		// Touches are ignored once the player is killed, and while runPause is between its steps.
+		if(this.Lock == 1) return;
 		if(!PlayerManager.instance.killed)
 		{
 			// Toggles between 0 and 1.

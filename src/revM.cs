@@ -12,6 +12,7 @@ public class revM : MonoBehaviour{
 	};
 	private RevMob revmob;
 	public Component retry;
+	private GameObject retryShown;
 	public static bool adsdis = false;
 
 	void Awake () {
@@ -28,7 +29,7 @@ public class revM : MonoBehaviour{
 		
 	public void AdDidReceive(string cube)
 	{
-		GameObject.Destroy(retry);								//jesli reklama się nie zaladowala gracz dostanie przycisk zajrzyj do sklepu
+		if(retryShown != null) GameObject.Destroy(retryShown);								//jesli reklama się nie zaladowala gracz dostanie przycisk zajrzyj do sklepu
 		Debug.Log("Ad did receive.");
 	}
 	public void AdDidFail(string cube)
@@ -51,6 +52,6 @@ public class revM : MonoBehaviour{
 	}
 	public void UserClosedTheAd(string cube)
 	{
-		Instantiate(retry);
+		retryShown = ((Component)Instantiate(retry)).gameObject;
 	}	
 }

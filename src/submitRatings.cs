@@ -15,8 +15,8 @@ public class submitRatings : MenuButtonSWRVE
 	void Awake ()
 	{
 		Instance = this;
-		// Resets the rated flag each time this screen loads.
-		PlayerPrefs.SetInt ("isRatedGame", 0);
+		// Sets the rated flag to 0 when none is stored yet.
+		if (!PlayerPrefs.HasKey ("isRatedGame")) PlayerPrefs.SetInt ("isRatedGame", 0);
 	}
 
 	public override void OnTouch ()

@@ -32,6 +32,12 @@ public class timeShift : MenuButton
 		_instance = this;
 	}
 	
+	// Disabling the button stops runShift, so its lock is released here.
+	void OnDisable()
+	{
+		Lock = 0;
+	}
+	
 	/// <summary>
 	/// The wait is in scaled time, so at 0.5 a value of 3 lasts 6 real seconds. Values outside 1..5
 	/// restore speed at once.
@@ -60,6 +66,7 @@ public class timeShift : MenuButton
 		}
 		
 		Time.timeScale = 1f;
+		Lock = 0;
 	}
 		
 	override public void OnTouch()
@@ -72,6 +79,7 @@ public class timeShift : MenuButton
 		{
 			PlayerSettings.time_shift--;
 			PlayerManager.instance.TimeShiftIs--;
+			Lock = 1;
 			StartCoroutine(runShift());
 		}
 	}

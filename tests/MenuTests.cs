@@ -260,6 +260,12 @@ public class MenuTests : TestScene
         Assert.False(Shown("PlateFront"));
         LicensePlate.ChangePlate(plate);
         Assert.True(Shown("PlateFront"));
+
+        // The hidden plate stays hidden when the garage's car first shows in a new menu.
+        LicensePlatesManager.currentPlate = LicensePlatesManager.ListOfLicensePlates[0];
+        Program.Load(Scenes.First);
+        Tap("BoosterPacks");
+        Assert.False(Shown("PlateFront"));
     }
 
     [Fact]

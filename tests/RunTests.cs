@@ -150,4 +150,43 @@ public class RunTests : LevelTest
         Assert.Equal(630f, first.transform.position.z);
         Assert.Equal(210f, WorldManager.instance.currentNode.transform.position.z);
     }
+
+    [Fact]
+    public void TrafficBehindAPoliceCarStillFollowsThePlayersSpeed()
+    {
+        MobManager mobs = MobManager.instance;
+        mobs.generationOn = false;
+        mobs.RemoveAllMobs();
+        Engine.Frame();
+        var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+        typeof(MobManager).GetMethod("AddPolice", flags).Invoke(mobs, new object[] { 2, 1f });
+        typeof(MobManager).GetMethod("AddTruck", flags).Invoke(mobs, new object[] { 3, false, false, 1f });
+        Engine.Frame();
+        MoveItForward truck = mobs.trucksContainer.mobsInUse.Single().GFX.GetComponent<MoveItForward>();
+        float velocity = truck.velocity;
+        Run.Speed += 1000;
+        Engine.Frame();
+        Assert.True(truck.velocity > velocity);
+    }
+
+    [Fact]
+    public void ATimeShiftSpendsOneChargeATapAndSlowsTimeUntilItEnds()
+    {
+        PlayerSettings.time_shift = 3;
+        Assert.True(Program.Tap("timeShift"));
+        Assert.True(Program.Tap("timeShift"));
+        Assert.Equal(2, PlayerSettings.time_shift);
+        Assert.Equal(0.5f, Time.timeScale);
+        Engine.Run(2.5f);
+        Assert.Equal(1f, Time.timeScale);
+
+        // A crash hides the button mid-shift; after the repair it spends the last charge.
+        GameSettings.health = 1;
+        Assert.True(Program.Tap("timeShift"));
+        Crash();
+        Assert.True(Program.Tap("Repair"));
+        Engine.Run(1);
+        Assert.True(Program.Tap("timeShift"));
+        Assert.Equal(0, PlayerSettings.time_shift);
+    }
 }

@@ -121,6 +121,9 @@ public class SocialTests : TestScene, IDisposable
         Assert.Equal(new[] { "[GPG] show achievements", "[GPG] show leaderboard YOUR_GPG_LEADERBOARD_ID_SCORE AllTime" },
             PlayGameServices.Sent.Skip(PlayGameServices.Sent.Count - 2));
         Assert.Contains("[Swrve] event ui.main_menu.achievements.clicked {current_level=" + LevelsManager.currentLevelNumber + "}", SwrveSDK.Sent);
+        Assert.Contains("[Swrve] event ui.main_menu.leaderboards.score.clicked {current_level=" + LevelsManager.currentLevelNumber + "}", SwrveSDK.Sent);
+        Program.Tap("GPGSpeed");
+        Assert.Equal("[Swrve] event ui.main_menu.leaderboards.speed.clicked {current_level=" + LevelsManager.currentLevelNumber + "}", SwrveSDK.Sent.Last());
     }
 
     [Fact]
@@ -213,8 +216,11 @@ public class SocialTests : TestScene, IDisposable
     {
         var hosts = WWW.HostMap;
         WWW.HostMap = new Dictionary<string, string> { { "*", FeedbackService.Start("127.0.0.1:0") } };
+        var console = Console.Out;
+        var log = new System.IO.StringWriter();
         try
         {
+            Console.SetOut(log);
             Menu();
             int forms = FeedbackService.Forms.Count, sent = FeedbackService.Sent.Count;
             Program.Tap("UrlCheck");
@@ -234,9 +240,13 @@ public class SocialTests : TestScene, IDisposable
             Assert.Equal(forms + 1, FeedbackService.Forms.Count);
             var form = FeedbackService.Forms.Last();
             Assert.Equal(new[] { "Ann", "ann@example.com", "Too many police cars", "2" }, new[] { form["name"], form["email"], form["feedback"], form["rating"] });
+            // The game's own log keeps the player's name and email out.
+            WaitFor(() => log.ToString().Contains("Rate::::"));
+            Assert.DoesNotContain(log.ToString().Split('\n'), line => !line.StartsWith("[FeedbackService]") && (line.Contains("Ann") || line.Contains("ann@example.com")));
         }
         finally
         {
+            Console.SetOut(console);
             WWW.HostMap = hosts;
         }
     }
