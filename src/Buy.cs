@@ -27,7 +27,7 @@ public class Buy : MonoBehaviour
         else
         {
             FullHealthPackAdd.instance.addFullHealthPack();
-            SingletonBehaviour<_Menu_LeveL_EventDispatcher>.instance.UpdateHealth();
+            SingletonBehaviour<_Menu_LeveL_EventDispatcher>.instance.UpdateBoost();
         }
         GameSettings.Save();
         SingletonBehaviour<EventTrackManager>.instance.BuyPowerup(itemType.ToString().ToLower(), false);

@@ -178,7 +178,7 @@ public class GuiManager : SingletonBehaviour<GuiManager> {
         licznikRepairMe.run = true;
         M_OutOfHP_D__tittle_text_mesh.text = ResourcesManager.M_OutOfHP_D__tittle;
         M_CarIsSmashed_D__tittle_text_mesh.text = ResourcesManager.M_CarIsSmashed_D__tittle;
-        SingletonBehaviour<_Menu_LeveL_EventDispatcher>.instance.UpdateHealth();
+        SingletonBehaviour<_Menu_LeveL_EventDispatcher>.instance.UpdateBoost();
 		OpenWindow(saveMe);
 	}
 

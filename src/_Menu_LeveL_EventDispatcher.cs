@@ -22,11 +22,6 @@ public class _Menu_LeveL_EventDispatcher : MonoBehaviour
         Raise(1);
     }
 
-    public void UpdateHealth()
-    {
-        Raise(1);
-    }
-
     public void UpdateFillGas()
     {
         Raise(2);
