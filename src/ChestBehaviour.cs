@@ -355,7 +355,7 @@ public class ChestBehaviour : MonoBehaviour
 		rigidbody.angularVelocity = Vector3.zero;
 		rigidbody.WakeUp();
         
-        if ((bool) GetComponent<Kurvature>())
+        if (GetComponent<Kurvature>())
             GetComponent<Kurvature>().Kurve();
 	}
 	
@@ -376,7 +376,7 @@ public class ChestBehaviour : MonoBehaviour
 		transform.localRotation = Quaternion.identity;		
 		transform.parent = null;
 	    
-		if ((bool) GetComponent<Kurvature>())                
+		if (GetComponent<Kurvature>())                
             GetComponent<Kurvature>().Kurve();
 		
 		Active();
@@ -395,7 +395,7 @@ public class ChestBehaviour : MonoBehaviour
 		rigidbody.angularVelocity = Vector3.zero;
 		rigidbody.WakeUp();
 
-		if ((bool) GetComponent<Kurvature>())
+		if (GetComponent<Kurvature>())
             GetComponent<Kurvature>().Kurve();
 		
 		Active();
@@ -416,7 +416,7 @@ public class ChestBehaviour : MonoBehaviour
 		transform.localRotation = Quaternion.identity;		
 		transform.parent = null;
 
-		if ((bool) GetComponent<Kurvature>())
+		if (GetComponent<Kurvature>())
             GetComponent<Kurvature>().Kurve();
 		
 		Active();

@@ -24,7 +24,7 @@ public class FBShareButton : MenuButtonMini {
 
         // Stays disabled for 30 games after the last share, and -1 means never shared. A share at
         // game 12 keeps it disabled through game 41.
-        if (PlayerSettings.lastShareGameCount + ((int)(30)) > PlayerSettings.totalGames && PlayerSettings.lastShareGameCount != -1)
+        if (PlayerSettings.lastShareGameCount + 30 > PlayerSettings.totalGames && PlayerSettings.lastShareGameCount != -1)
         {
             DisableStuff(true);
         }

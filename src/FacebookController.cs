@@ -173,7 +173,7 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 			wwwForm.AddBinaryData("image", bytes, "Rocky.png");
 			
 			//share the picture and a message
-			wwwForm.AddField("message", "Fast Outlaw!\nTry to beat me! " + GameSettings.KMstring + "\nMy record is: " + (Mathf.Round(2.5f * GameSettings.speedRecord + 0.5f)) + " " + GameSettings.KMstring);
+			wwwForm.AddField("message", "Fast Outlaw!\nTry to beat me! " + GameSettings.KMstring + "\nMy record is: " + (Mathf.Round(GameSettings.convert * GameSettings.speedRecord + 0.5f)) + " " + GameSettings.KMstring);
 			FB.API("me/photos", Facebook.HttpMethod.POST, FacebookDefaultHandler, wwwForm);
 		}
 	}
@@ -204,12 +204,12 @@ public class FacebookController : SingletonBehaviour<FacebookController>
 			if (GameSettings.IsKM) 
 			{
 				//share the picture and a message
-				wwwForm.AddField("message", "Fast Outlaw!\nTry to beat my new record! \nMy record is: " + (Mathf.Round(2.5f * GameSettings.speedRecord + 0.5f)) + " " + GameSettings.KMstring);
+				wwwForm.AddField("message", "Fast Outlaw!\nTry to beat my new record! \nMy record is: " + (Mathf.Round(GameSettings.convert * GameSettings.speedRecord + 0.5f)) + " " + GameSettings.KMstring);
 			}
 			else
 			{
 				//share the picture and a message
-				wwwForm.AddField("message", "Fast Outlaw!\nTry to beat my new rocord! \nMy record is: " + (Mathf.Round((2.5f * GameSettings.speedRecord * 0.6213712f + 0.5f))) + " " + GameSettings.MILstring);
+				wwwForm.AddField("message", "Fast Outlaw!\nTry to beat my new rocord! \nMy record is: " + (Mathf.Round((GameSettings.convert * GameSettings.speedRecord * GameSettings.KMtoMIL + 0.5f))) + " " + GameSettings.MILstring);
 			}
 			
 			FB.API("me/photos", Facebook.HttpMethod.POST, FacebookDefaultHandler, wwwForm);

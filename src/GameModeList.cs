@@ -56,7 +56,7 @@ public class GameModeList
     }
 
     /// <summary>
-    /// Moves through the modes in enum order and goes back to the value 0 after Airport. It does
+    /// Moves through the modes in enum order and goes back to Normal, the value 0, after Airport. It does
     /// not check whether the next mode is unlocked.
     /// </summary>
     public static GameModes NextMode()
@@ -64,9 +64,8 @@ public class GameModeList
         Debug.Log("DEFEATED" + PlayerSettings.planeDefeatNumber);
         if (GameMode == GameModes.Airport)
         {
-            int i = 0;
-            GameMode = (GameModes)i;
-            return (GameModes)i;
+            GameMode = GameModes.Normal;
+            return GameMode;
         }
         else
         {

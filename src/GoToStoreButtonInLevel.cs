@@ -7,8 +7,8 @@ public class GoToStoreButtonInLevel : MenuButton {
 	
 	public override void OnTouch () {
 		
-		// Value 0 of the type is the gold store; HP opens the health store.
-		if ((int)type == 0) {
+		// GOLD opens the gold store; HP opens the health store.
+		if (type == GoToStoreButtonInLevel_Type.GOLD) {
 			SingletonBehaviour<GuiManager>.instance.OpenWindow(SingletonBehaviour<GuiManager>.instance.moreGold, previousMenu);
 		}
 

@@ -248,7 +248,7 @@ public class MobManager : MonoBehaviour {
 				MobBinder.Remove(item);
 				// The lane count is taken from the mob's current x, so it stays balanced only if
 				// the mob is still in the lane it was spawned in.
-				_lanePopulation[(int)CarMovement.XToTrack(item.transform.position.x)]--;
+				_lanePopulation[CarMovement.XToTrack(item.transform.position.x)]--;
 				mobCount--;
 			}
 			_toRemove.Clear();
@@ -271,7 +271,7 @@ public class MobManager : MonoBehaviour {
 				// Police mobs are skipped; every other mob is updated.
 				if (p.police != null)
 					continue;
-				p.transform.gameObject.GetComponent<MoveItForward>().velocity = speedPlayerScale() * LaneMultipler((int)CarMovement.XToTrack(p.transform.position.x));
+				p.transform.gameObject.GetComponent<MoveItForward>().velocity = speedPlayerScale() * LaneMultipler(CarMovement.XToTrack(p.transform.position.x));
 			}
 		}
 	}

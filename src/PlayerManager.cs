@@ -54,7 +54,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
     private void AchievementNODMGcheck() {
       // Rounded display speed, e.g. Speed 132 gives (int)(330.5) = 330, which sets the highest of
       // the three achievements.
-      int val = (int)(Speed*2.5f+0.5f);
+      int val = (int)(Speed*GameSettings.convert+0.5f);
              if(val >= 330) Achievements.checkAndSet(7);
     	else if(val >= 250) Achievements.checkAndSet(6);
     	else if(val >= 185) Achievements.checkAndSet(5);
@@ -576,7 +576,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
 
     void velocityAllertIF(int velocity, int chestVal, string extra =""){
         // Matches only when the truncated display speed equals velocity exactly.
-        if((int)(Speed*2.5f) == velocity){
+        if((int)(Speed*GameSettings.convert) == velocity){
             allerter.GetComponent<Allerts>().speedAllert(velocity, extra);
           if(chestVal > Score.Multiplier){
             Score.Multiplier = chestVal;
@@ -622,8 +622,8 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
         float val = Speed;
         // Alerts fire only when both the rounded metric value and its miles conversion are
         // multiples of 5, e.g. 185 gives 114.95, which rounds to 115.
-        int intV = (int)(val*2.5f+0.5f);
-        int mphV = (int)(val*2.5f*0.6213712f+0.5f);
+        int intV = (int)(val*GameSettings.convert+0.5f);
+        int mphV = (int)(val*GameSettings.convert*GameSettings.KMtoMIL+0.5f);
         if(intV%5 == 0 && mphV%5 == 0)
         {
             switch(intV)
@@ -698,7 +698,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
         if (_respawn)
         {
             // The ramp slows down in bands of display speed; at 500 or above Speed stops growing.
-            float speed = Speed*2.5f+0.5f;
+            float speed = Speed*GameSettings.convert+0.5f;
 
             if(speed < 100)Speed += 0.07f * Time.deltaTime * 50;
             else

@@ -44,7 +44,7 @@ public class summary : MonoBehaviour
 				this.score.text = PlayerSettings.score.ToString("F0");
 				// A run setting both records earns twice the score, and doublePack multiplies
 				// further: score 300 with doublePack 1 adds 2 * 300 * 2 = 1200.
-				PlayerSettings.totalScore += (int)(2f * PlayerSettings.score * (float)(1 + PlayerSettings.doublePack));
+				PlayerSettings.totalScore += (int)(2f * PlayerSettings.score * (1 + PlayerSettings.doublePack));
 			}
 			else
 			{
