@@ -82,9 +82,7 @@ public class GameplayFlowButton : MenuButtonSWRVE
 
 			// Unrated players pass through ShowRateMe, which itself decides whether to prompt or
 			// load the menu.
-			int isRated = PlayerPrefs.GetInt("isRatedGame", 0);
-
-			if (isRated == 0) {
+			if (PlayerPrefs.GetInt("isRatedGame", 0) == 0) {
 				
 				SingletonBehaviour<GuiManager>.instance.ShowRateMe();
 			} else {
@@ -103,9 +101,7 @@ public class GameplayFlowButton : MenuButtonSWRVE
 
 
 
-                int isRated2 = PlayerPrefs.GetInt("isRatedGame", 0);
-
-                if (isRated2 == 0)
+                if (PlayerPrefs.GetInt("isRatedGame", 0) == 0)
                 {
 
                     SingletonBehaviour<GuiManager>.instance.ShowRateMe();

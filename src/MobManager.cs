@@ -365,10 +365,10 @@ public class MobManager : MonoBehaviour {
 		if (generationOn) {
 			if (Time.time > _truckInterval[0] + _lastTruckTime[0]) {
 				bool trailer = (_rand.NextDouble() < 0.5f ? true : false);
-				double orientationOffsetChance = (_rand.NextDouble() / 3.0) + 0.2f;
+				double spacingFactor = (_rand.NextDouble() / 3.0) + 0.2f;
 				// When faster is set lane 0 gets a spacing factor between 0.2 and about 0.53, so
 				// it spawns far more densely than the fixed factor 1.
-				AddTruck(0, trailer, false, (float)(faster ? orientationOffsetChance : 1f));
+				AddTruck(0, trailer, false, (float)(faster ? spacingFactor : 1f));
 			}
 			if (Time.time > _truckInterval[1] + _lastTruckTime[1]) {
 				bool trailer = (_rand.NextDouble() < 0.3f ? true : false);
@@ -383,21 +383,18 @@ public class MobManager : MonoBehaviour {
 				if (dropping) {
 					// Trailer rigs are longer, so their spacing factor is doubled to keep a gap
 					// behind them.
-					float headwindMultipler = (trailers ? 2f : 1f);
-					AddTruck(2, trailers, true, headwindMultipler);
+					AddTruck(2, trailers, true, trailers ? 2f : 1f);
 				}
 				else {
 					bool trailer = (_rand.NextDouble() < 0.3f ? true : false);
-					float headwindMultipler = (trailer ? 2f : 1f);
-					AddTruck(2, trailer, false, headwindMultipler);
+					AddTruck(2, trailer, false, trailer ? 2f : 1f);
 				}
 			}
 			// Lane 3 stays empty when freeOneLane is set or while trailers are dropping, leaving
 			// the player a free lane.
 			if (!freeOneLane && Time.time > _truckInterval[3] + _lastTruckTime[3] && !dropping) {
 				bool trailer = (_rand.NextDouble() < 0.5f ? true : false);
-				float headwindMultipler = (trailer ? 2f : 1f);
-				AddTruck(3, trailer, false, headwindMultipler);
+				AddTruck(3, trailer, false, trailer ? 2f : 1f);
 			}
 		}
 	}
@@ -588,11 +585,9 @@ public class MobManager : MonoBehaviour {
 		}
 
 		if (Time.timeSinceLevelLoad - generationTime >= 27 && !_isGenerationFinish) {
-						GameObject currentTruck;
-						currentTruck = (GameObject)Instantiate (GoldRunTruck, 0f * Vector3.right + (SingletonBehaviour<PlayerManager>.instance.player.transform.position.z + 180f) * Vector3.forward + (SingletonBehaviour<PlayerManager>.instance.player.transform.position.y) * Vector3.up, Quaternion.identity);
 						// The prefab field is replaced by the spawned instance, so later frames
 						// steer the live truck and no second truck is made.
-						GoldRunTruck = currentTruck;
+						GoldRunTruck = (GameObject)Instantiate (GoldRunTruck, 0f * Vector3.right + (SingletonBehaviour<PlayerManager>.instance.player.transform.position.z + 180f) * Vector3.forward + (SingletonBehaviour<PlayerManager>.instance.player.transform.position.y) * Vector3.up, Quaternion.identity);
 						_isGenerationFinish = true;
 		}
 
@@ -621,8 +616,7 @@ public class MobManager : MonoBehaviour {
 							// On the second approach the memorable event is spawned once per
 							// level, also blocking further bosses.
 							if (_GoldRunTries == 1 && LevelsManager.currentLevel.levelStatistic.IsMemorableEventShown == false && _bossSpawned == false) {
-								GameObject currentTruck;
-								currentTruck = (GameObject)Instantiate (TatianaPrefab, CarMovement.TrackToX (1) * Vector3.right + (SingletonBehaviour<PlayerManager>.instance.player.transform.position.z - 7) * Vector3.forward + (SingletonBehaviour<PlayerManager>.instance.player.transform.position.y) * Vector3.up, Quaternion.identity);
+								Instantiate (TatianaPrefab, CarMovement.TrackToX (1) * Vector3.right + (SingletonBehaviour<PlayerManager>.instance.player.transform.position.z - 7) * Vector3.forward + (SingletonBehaviour<PlayerManager>.instance.player.transform.position.y) * Vector3.up, Quaternion.identity);
 								LevelsManager.currentLevel.levelStatistic.IsMemorableEventShown = true;
 								_bossSpawned = true;
 							}

@@ -285,8 +285,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
         // is driven.
         GameSettings.number_of_games_played_from_startup++;
 
-        CarMovement[] temp = FindObjectsOfType(typeof(CarMovement)) as CarMovement[];
-        foreach (CarMovement car in temp)
+        foreach (CarMovement car in FindObjectsOfType(typeof(CarMovement)) as CarMovement[])
         {
             Destroy(car.gameObject);
         }

@@ -244,9 +244,7 @@ public class PlayerSettings
     public static void loadIsKM()
     {
         // The default 1 keeps a fresh install in kilometres, as the field starts, until the unit is saved.
-        int temp = PlayerPrefs.GetInt("KM", 1);
-
-        isKM = (temp == 1);
+        isKM = PlayerPrefs.GetInt("KM", 1) == 1;
     }
     #region saveScore
     /// <summary>
