@@ -188,23 +188,22 @@ public class ShopController : SingletonBehaviour<ShopController>
         // Consumption is requested at once; the item is granted in ConsumePurchaseSucceeded.
         GoogleIAB.consumeProduct(trans.productId);
 
-        GoogleSkuInfo i = skusArray.Find(sku => sku.productId == productId);
+        GoogleSkuInfo skuInfo = skusArray.Find(sku => sku.productId == productId);
 
         var priceCurrency = "USD";
         // Falls back to the local dollar price labelled USD when the store gave no micros.
         double priceAmount = Shop.ShopDictionaries.shopDictionary_ForCurrentVersion[productId].price.dolar_d;
-        if (i.orginalJson.ContainsKey("price_amount_micros"))
+        if (skuInfo.orginalJson.ContainsKey("price_amount_micros"))
         {
-            var jsonDouble = i.orginalJson["price_amount_micros"].ToString();
+            var jsonDouble = skuInfo.orginalJson["price_amount_micros"].ToString();
             // Micros are millionths of a unit; inserting a dot six digits from the end turns
             // "1990000" into "1.990000".
-            jsonDouble = i.orginalJson["price_amount_micros"].ToString().Insert(jsonDouble.Length - 6, ".");
-            bool isOk = double.TryParse(jsonDouble, out priceAmount);
-            if (isOk)
+            jsonDouble = skuInfo.orginalJson["price_amount_micros"].ToString().Insert(jsonDouble.Length - 6, ".");
+            if (double.TryParse(jsonDouble, out priceAmount))
             {
-                priceCurrency = i.priceCurrencyCode;
+                priceCurrency = skuInfo.priceCurrencyCode;
             }
-            priceCurrency = i.priceCurrencyCode;
+            priceCurrency = skuInfo.priceCurrencyCode;
         }
 
 		var receiptSWRVE = trans.originalJson.ToString();
@@ -221,19 +220,19 @@ public class ShopController : SingletonBehaviour<ShopController>
 			SingletonBehaviour<EventTrackManager>.instance.CompletePurchase (productId);
 		}
 
-		var s = i.orginalJson["price_amount_micros"].ToString();
+		var s = skuInfo.orginalJson["price_amount_micros"].ToString();
 		
-		s = i.orginalJson["price_amount_micros"].ToString().Insert(s.Length - 6, ".");
+		s = skuInfo.orginalJson["price_amount_micros"].ToString().Insert(s.Length - 6, ".");
 		
 		double.TryParse(s,out priceAmount);
         MATItem[] items = new MATItem[1];
         items[0].attribute1 = trans.productId;
         items[0].attribute2 = "1";
-        items[0].attribute3 = i.price;
-        items[0].attribute4 = i.priceAmountMicros;
+        items[0].attribute3 = skuInfo.price;
+        items[0].attribute4 = skuInfo.priceAmountMicros;
         MATBinding.MeasureActionWithEventItems("YOUR_MAT_EVENT_ID", items, 1, trans.productId.ToString(), priceAmount, priceCurrency, 0, null, null);
-        Debug.LogError("Leanplum : " + i.priceAmountMicros);
-        LeanplumSDK.Leanplum.TrackGooglePlayPurchase(productId, long.Parse(i.orginalJson["price_amount_micros"].ToString()), priceCurrency, receiptSWRVE, trans.signature, null);
+        Debug.LogError("Leanplum : " + skuInfo.priceAmountMicros);
+        LeanplumSDK.Leanplum.TrackGooglePlayPurchase(productId, long.Parse(skuInfo.orginalJson["price_amount_micros"].ToString()), priceCurrency, receiptSWRVE, trans.signature, null);
     }
 
     void UpdatePrices()

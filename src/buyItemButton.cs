@@ -5,7 +5,7 @@ using Prime31;
 //odpowiada za zakup konkretnego itemu
 public class buyItemButton : MenuButton {
 	public GameObject item;
-	private string m = null;		//zaglada do id itemu w celu stworzenia obslugi dla kazdego z nich
+	private string itemId = null;		//zaglada do id itemu w celu stworzenia obslugi dla kazdego z nich
 	public GameObject good;			//comfort mode item
 	public GameObject great;		//great mmode item
 
@@ -20,8 +20,8 @@ public class buyItemButton : MenuButton {
 	
 	public override void OnTouch()
 	{
-			m = gameObject.name;
-			if(m.StartsWith("1"))
+			itemId = gameObject.name;
+			if(itemId.StartsWith("1"))
 			{
 				IAP.purchaseConsumableProduct( "gp_1", ( didSucceed ) =>
                                 {
@@ -33,7 +33,7 @@ public class buyItemButton : MenuButton {
 									GoogleIAB.consumeProduct("gp_1");
                                 } );
 			}
-			else if(m.StartsWith("2"))
+			else if(itemId.StartsWith("2"))
 			{
 				IAP.purchaseConsumableProduct( "gp_2", ( didSucceed ) =>
                                 {
@@ -45,7 +45,7 @@ public class buyItemButton : MenuButton {
 									GoogleIAB.consumeProduct("gp_2");
                                 } );
 			}
-			else if(m.StartsWith("3"))
+			else if(itemId.StartsWith("3"))
 			{
 				IAP.purchaseConsumableProduct( "gp_3", ( didSucceed ) =>
                                 {
@@ -57,7 +57,7 @@ public class buyItemButton : MenuButton {
 									GoogleIAB.consumeProduct("gp_3");
                                 } );
 			}
-			else if(m.StartsWith("4"))
+			else if(itemId.StartsWith("4"))
 			{
 				IAP.purchaseConsumableProduct( "gp_4", ( didSucceed ) =>
                                 {
@@ -69,7 +69,7 @@ public class buyItemButton : MenuButton {
 									GoogleIAB.consumeProduct("gp_4");
                                 } );
 			}
-			else if(m.StartsWith("5"))
+			else if(itemId.StartsWith("5"))
 			{
 				IAP.purchaseConsumableProduct( "gp_5", ( didSucceed ) =>
                                 {
@@ -80,9 +80,9 @@ public class buyItemButton : MenuButton {
 									}
 									GoogleIAB.consumeProduct("gp_5");
                                 } );
-					Debug.Log(m);
+					Debug.Log(itemId);
 			}
-			else if(m.StartsWith("6"))
+			else if(itemId.StartsWith("6"))
 			{
 				IAP.purchaseConsumableProduct( "gp_6", ( didSucceed ) =>
                                 {
@@ -93,9 +93,9 @@ public class buyItemButton : MenuButton {
 									}
 									GoogleIAB.consumeProduct("gp_6");
                                 } );
-					Debug.Log(m);
+					Debug.Log(itemId);
 			}
-			else if(m.StartsWith("D"))
+			else if(itemId.StartsWith("D"))
 			{
 				IAP.purchaseConsumableProduct( "double_1", ( didSucceed ) =>
                                 {
@@ -104,15 +104,15 @@ public class buyItemButton : MenuButton {
 									{
 	                                long pkt = PlayerSettings.totalScore;
 									pkt*=2;
-									if(pkt>2147483647)
-										pkt=2147483647;
+									if(pkt>int.MaxValue)
+										pkt=int.MaxValue;
 	                                PlayerSettings.totalScore=(int)pkt;
 									MainMenuControler.instance.updateGuiScore();
 									PlayerSettings.save();
 									}
                                 } );							
 			}
-			else if(m.StartsWith("S"))
+			else if(itemId.StartsWith("S"))
 			{
 				Debug.Log("mmm");
 				IAP.purchaseConsumableProduct( "gs_1", ( didSucceed ) =>
@@ -128,7 +128,7 @@ public class buyItemButton : MenuButton {
 								}
                                 } );
 			}
-			else if(m.StartsWith("G"))
+			else if(itemId.StartsWith("G"))
 			{
 				Debug.Log("mmm");
 				IAP.purchaseConsumableProduct( "gs_2", ( didSucceed ) =>
@@ -152,10 +152,10 @@ public class buyItemButton : MenuButton {
 	}
 	void buyNow()
 	{
-		Debug.Log("Kupiono: " + m);
+		Debug.Log("Kupiono: " + itemId);
 		buyItem target = (buyItem)item.GetComponent(typeof(buyItem));
 		target.buy();
-		m = String.Empty;
+		itemId = String.Empty;
 		PlayerSettings.save();	
 	}
 }

@@ -39,7 +39,7 @@ public class shopMgr : MonoBehaviour
 
 	public static void LoadItems()										//laduje itemy
     {
-		string[] v = new string[] {								//id itemow
+		string[] itemIds = new string[] {								//id itemow
 		"gp_1",								
 		"gp_2",
 		"gp_3",		
@@ -50,7 +50,7 @@ public class shopMgr : MonoBehaviour
 		"gs_1",
 		"gs_2"
 		};
-        IAP.requestProductData( v, v, new Action<List<IAPProduct>>( productList =>
+        IAP.requestProductData( itemIds, itemIds, new Action<List<IAPProduct>>( productList =>
         {
             Debug.Log( "Product list received" );
             Prime31.Utils.logObject( productList );
