@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AttachChestPreset : MonoBehaviour {
 	public GameObject[] demPrefabz;
-	private GameObject _prefab;
+	private GameObject _preset;
 
 	/// <summary>
 	/// A preset is spawned only while crane chests are enabled, picked at random from demPrefabz.
@@ -11,9 +11,9 @@ public class AttachChestPreset : MonoBehaviour {
 	{
 		if(ChestBehaviour.crane)
 		{
-			_prefab = Instantiate(demPrefabz[Random.Range(0,demPrefabz.Length)],transform.position, Quaternion.identity) as GameObject;
-			_prefab.transform.parent = transform;
-			_prefab.GetComponent<ChestsPreset>().Init();
+			_preset = Instantiate(demPrefabz[Random.Range(0,demPrefabz.Length)],transform.position, Quaternion.identity) as GameObject;
+			_preset.transform.parent = transform;
+			_preset.GetComponent<ChestsPreset>().Init();
 		}
 
 	}
@@ -23,10 +23,10 @@ public class AttachChestPreset : MonoBehaviour {
 	/// </summary>
 	void OnDisable()
 	{
-		if(_prefab != null)
+		if(_preset != null)
 		{
-			_prefab.GetComponent<ChestsPreset>().Disable();
-			Destroy(_prefab);
+			_preset.GetComponent<ChestsPreset>().Disable();
+			Destroy(_preset);
 		}
 	}
 }

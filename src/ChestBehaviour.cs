@@ -442,23 +442,23 @@ public class ChestBehaviour : MonoBehaviour
 	
 	private void Shake(bool plane = false)
 	{
-		bool a;
+		bool chestOnLeft;
 		float shiftX;
-		float b;
+		float pushTime;
 		
-		a = transform.position.x < PlayerManager.instance.player.transform.position.x;
-		shiftX = a ? (PlayerManager.instance.player.transform.position.x - 1f) :
+		chestOnLeft = transform.position.x < PlayerManager.instance.player.transform.position.x;
+		shiftX = chestOnLeft ? (PlayerManager.instance.player.transform.position.x - 1f) :
 						(PlayerManager.instance.player.transform.position.x + 1f);
 		shiftX *= (float)WorldManager.rand.NextDouble() / 4f + 0.75f;
 		
 		// Lower handling makes the push last longer; handling 10 adds nothing, handling 0 adds 1.5
 		// s.
-		b = plane ? 2f : 1.5f;
-		b += 1.5f * (1f -  PlayerManager.instance._parametrs.handling / 10f);
+		pushTime = plane ? 2f : 1.5f;
+		pushTime += 1.5f * (1f -  PlayerManager.instance._parametrs.handling / 10f);
 		shiftX = plane ? 9f : 4f;
-		PlayerManager.instance.carMovement.extraforce.force = (a ? shiftX : -shiftX) * Vector3.right;
-		PlayerManager.instance.carMovement.extraforce.forceTime = b;
-		PlayerManager.instance.carMovement.extraforce.currentTime = b;
+		PlayerManager.instance.carMovement.extraforce.force = (chestOnLeft ? shiftX : -shiftX) * Vector3.right;
+		PlayerManager.instance.carMovement.extraforce.forceTime = pushTime;
+		PlayerManager.instance.carMovement.extraforce.currentTime = pushTime;
 	}
 	#endregion
 }

@@ -182,8 +182,8 @@ public class EventTrackManager : SingletonBehaviour<EventTrackManager> {
 		if (!LevelsManager.IsInMainMenu){
 			zone_prefix+= LevelsManager.CurrentMode + ".";
 		}
-		string revardString = status ? "success" : "failure";
-		UiEvent(zone_prefix + "earn_" + last_video_try + "." + revardString);
+		string result = status ? "success" : "failure";
+		UiEvent(zone_prefix + "earn_" + last_video_try + "." + result);
 	}
 
 	public void BuyMysteryBox(){

@@ -5,7 +5,7 @@ public class ExplosionController : MonoBehaviour {
     public bool Debug_Explode;
 
     Material _material;
-    Material __material;
+    Material _shockWaveMaterial;
 
 
 
@@ -22,7 +22,7 @@ public class ExplosionController : MonoBehaviour {
         // Reading material gives per-instance copies, so pooled explosions do not share tint and
         // channel values.
         _material = renderer.material;
-        __material = ShockWave.renderer.material;
+        _shockWaveMaterial = ShockWave.renderer.material;
     }
 
     void Update()
@@ -69,7 +69,7 @@ public class ExplosionController : MonoBehaviour {
             ShockWave.transform.localScale = new Vector3(scale, 0.04f, scale);
             // Shock wave alpha is remaining time over 20, so with a 2 second explosion it starts
             // at 0.1 and falls to 0.
-            __material.SetColor("_TintColor", new Color(1, 0.2f, 0, timer/20));
+            _shockWaveMaterial.SetColor("_TintColor", new Color(1, 0.2f, 0, timer/20));
             _material.SetVector("_ChannelFactor", new Vector4(r, g, b, 0));
             yield return 0;
         }

@@ -21,7 +21,7 @@ public class ExplotionManager : SingletonBehaviour<ExplotionManager> {
 	/// <summary>
 	/// Must be called when an explosion finishes, or its copy stays out of the pool.
 	/// </summary>
-	public void ReturnElement(ExplosionController parm){
-		explosionContainer.ReturnElement(parm);
+	public void ReturnElement(ExplosionController explosion){
+		explosionContainer.ReturnElement(explosion);
 	}
 }

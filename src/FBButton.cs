@@ -20,9 +20,9 @@ public class FBButton : MenuButtonSWRVE {
     public FaceBookIcon icon;
 	private SingleEventPerDay locker_DAY;
 	private SingleEvent locker_LIFE;
-	private void OnOff(GameObject[] array, bool state)
+	private void OnOff(GameObject[] objects, bool state)
 	{
-		foreach(GameObject go in array)
+		foreach(GameObject go in objects)
 			go.SetActive(state);
 	}
 	

@@ -3,8 +3,8 @@ using System;
 using System.Collections;
 
 /// <summary>
-/// Rating screen driven by three flags: star picking, comment entry, then thank-you; flag hides the
-/// top close button once thanks show.
+/// Rating screen driven by three flags: star picking, comment entry, then thank-you;
+/// hideCloseButton hides the top close button once thanks show.
 /// </summary>
 public class FeedBack : MonoBehaviour
 {
@@ -44,7 +44,7 @@ public class FeedBack : MonoBehaviour
 	bool startFeedback;
 	bool textBoxdisplay;
 	bool thanksScreen;
-	bool flag;
+	bool hideCloseButton;
 	
 	String rate_point = "0";
 	
@@ -55,7 +55,7 @@ public class FeedBack : MonoBehaviour
 		startFeedback = false;
 		textBoxdisplay = false;
 		thanksScreen = false;
-		flag = false;
+		hideCloseButton = false;
 		
 		g1.renderer.enabled = false;
 		g2.renderer.enabled = false;
@@ -83,7 +83,7 @@ public class FeedBack : MonoBehaviour
 		int w = Screen.width/2;
 		int h = Screen.height/2;
 		
-		if(!flag)
+		if(!hideCloseButton)
 		{
 			// Closing mid-comment still posts whatever was typed, including an empty comment.
 			if (GUI.Button (new Rect (w + w/2 + w/10, h - 2 * h/3 - h/4, w/5, h/4),cross_Texture))
@@ -158,7 +158,7 @@ public class FeedBack : MonoBehaviour
 				rate_point = "5";
 			}
 			
-			if(!flag)
+			if(!hideCloseButton)
 			{
 				if (GUI.Button (new Rect (w - w/6, h - h/20, w/3, h/3), submitTexture))
 				{
@@ -181,8 +181,9 @@ public class FeedBack : MonoBehaviour
 		
 		if(startFeedback)
 		{
-			// Setting flag false here keeps the close button shown while the comment form is up.
-			flag = false;
+			// Setting hideCloseButton false here keeps the close button shown while the comment form
+			// is up.
+			hideCloseButton = false;
 			TextfieldBox();
 			
 			if (GUI.Button (new Rect (w - w/6, h - h/40, w/3, h/3), postfeedback))
@@ -230,7 +231,7 @@ public class FeedBack : MonoBehaviour
 		
 		if(thanksScreen)
 		{
-			flag = true;
+			hideCloseButton = true;
 			cross_btn.renderer.enabled = false;
 			
 			if (GUI.Button (new Rect (w - w/6,h - h/60, w/3, h/4),ReturntoGame))
@@ -238,7 +239,7 @@ public class FeedBack : MonoBehaviour
 				thanksScreen = false;
 				startFeedback = false;
 				textBoxdisplay = false;
-				flag = true;
+				hideCloseButton = true;
 				Application.LoadLevel(LevelsManager.MainMenuName);
 				submitTexture = ReturntoGame;
 			}

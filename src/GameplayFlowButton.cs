@@ -52,13 +52,13 @@ public class GameplayFlowButton : MenuButtonSWRVE
 
     public override void OnTouch ()
 	{
-		bool flag = false;
+		bool handled = false;
 		base.OnTouch();
 		switch (type)
 		{
 		case GameplayFlowButtonType.ContinueGameplay:
 			SingletonBehaviour<GuiManager>.instance.ContinueGameplay();
-			flag = true;
+			handled = true;
 			break;
 
 		case GameplayFlowButtonType.Pause:
@@ -67,7 +67,7 @@ public class GameplayFlowButton : MenuButtonSWRVE
                 TimeManager.Pause.Switch();
 			
 			
-			flag = true;
+			handled = true;
 			break;
 		case GameplayFlowButtonType.Exit:
 			// The label switches right away because loading the next scene can take several
@@ -91,7 +91,7 @@ public class GameplayFlowButton : MenuButtonSWRVE
 			}
 
                 
-			flag = true;
+			handled = true;
 			break;
         case GameplayFlowButtonType.ExitMission:
                 TimeManager.Pause.TurnOff();
@@ -113,7 +113,7 @@ public class GameplayFlowButton : MenuButtonSWRVE
                 }
 
 
-                flag = true;
+                handled = true;
                 break;
 
 		case GameplayFlowButtonType.PayBill:
@@ -143,14 +143,14 @@ public class GameplayFlowButton : MenuButtonSWRVE
                         GuiManager.FastUnPause();
 					LevelsManager.currentLevel.Run();
 				}
-				flag=true;
+				handled=true;
 			}
 			break;
 		case GameplayFlowButtonType.Restart:
             
                     GuiManager.FastUnPause();
 			LevelsManager.currentLevel.Run();
-			flag = true;
+			handled = true;
 			break;
 		default:
 

@@ -14,11 +14,11 @@ public class GasGauge : MonoBehaviour {
         // Time left until 600 seconds after the last gas time; it turns negative once passed.
         TimeSpan span = GameSettings.GetLastTimeForGas().AddSeconds(600) - DateTime.Now;
 
-        var val = (int)span.TotalMilliseconds;
+        var msLeft = (int)span.TotalMilliseconds;
 
         // The needle crosses from start to end over the last second only, and Lerp clamps outside
         // it.
-        transform.localRotation = Quaternion.Euler( new Vector3(90, Mathf.Lerp(startPoint, endPoint, 1 - val / 1000.0f), 0));
+        transform.localRotation = Quaternion.Euler( new Vector3(90, Mathf.Lerp(startPoint, endPoint, 1 - msLeft / 1000.0f), 0));
        
         
 	

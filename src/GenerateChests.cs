@@ -41,9 +41,9 @@ public class GenerateChests : MonoBehaviour
 		
 		float summ = 0;
 		
-		foreach (float i in probality)
+		foreach (float weight in probality)
 		{
-			summ += i;
+			summ += weight;
 		}
 		
 		// Normalises weights to sum to 1, e.g. {1,3} becomes {0.25,0.75}.

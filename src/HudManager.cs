@@ -70,16 +70,16 @@ public class HudManager : SingletonBehaviour<HudManager> {
 
         //***************
         //health alert
-        float val = 1.0f;
+        float greenBlue = 1.0f;
 
         if (SingletonBehaviour<PlayerManager>.instance.damage > 0.4f)
         {
             // Above 0.4 damage the icon flashes once per second; sin/2 + 0.2 ranges -0.3..0.7, so
             // green and blue dip toward red.
-            val = (Mathf.Sin(Time.time * 2.0f * Mathf.PI) / 2.0f + 0.2f);
+            greenBlue = (Mathf.Sin(Time.time * 2.0f * Mathf.PI) / 2.0f + 0.2f);
         }
 
-        healthIcon.GetComponent<Renderer>().material.SetColor("_Color", new Color(1.0f, val, val, 1.0f));
+        healthIcon.GetComponent<Renderer>().material.SetColor("_Color", new Color(1.0f, greenBlue, greenBlue, 1.0f));
 
 
         //***************

@@ -60,15 +60,15 @@ public class LevelChooser : MenuButton {
 		} else {
 			bool test_record_star = false;
 
-			int tempRecord = GameSettings.Stars_BestScore;
+			int bestStars = GameSettings.Stars_BestScore;
 
 			// levels open if the player got the star record in a past version
 			switch( id ){
 			case 1 :
-				test_record_star = tempRecord > 2;
+				test_record_star = bestStars > 2;
 				break;
 			case 2 :
-				test_record_star = tempRecord > 4;
+				test_record_star = bestStars > 4;
 				break;
 			}
 

@@ -6,9 +6,9 @@ public class LicensePlate : MonoBehaviour {
 
 	void OnChangePlate( LicensePlateEntity obj ){
 
-		foreach( GameObject obj2 in licensePlates ){
-			obj2.SetActive( obj.showPlate );
-			obj.ChangeTexture( obj2 ); 
+		foreach( GameObject plate in licensePlates ){
+			plate.SetActive( obj.showPlate );
+			obj.ChangeTexture( plate ); 
 		}
 	}
 

@@ -44,15 +44,15 @@ public class MissionPanel : MonoBehaviour {
 	{        
 		SuperLocker.SetActive(false);
 
-		foreach (GameObject mp in MissionSplash)
+		foreach (GameObject splash in MissionSplash)
 		{
-			if (mp == MissionSplash[currentMission])
+			if (splash == MissionSplash[currentMission])
 			{
-				mp.SetActive(true);
+				splash.SetActive(true);
 			}
 			else
 			{
-				mp.SetActive(false);
+				splash.SetActive(false);
 			}
 		}
 		
@@ -116,9 +116,9 @@ public class MissionPanel : MonoBehaviour {
 		if (currentMission > LevelsManager.Levels_Career.Count - 1)
 		{
 
-			foreach (GameObject mp in MissionSplash)
+			foreach (GameObject splash in MissionSplash)
 			{
-		        mp.SetActive(false);
+		        splash.SetActive(false);
 			}
 						
 			Reward.SetActive(false);

@@ -25,7 +25,7 @@ public class MobManager : MonoBehaviour {
 	// Gold Run Truck
 	public GameObject GoldRunTruck;
 	public int obstacleGenerationType = 1;
-	private bool obstacleBool = true;
+	private bool pairInMiddleLanes = true;
 
 
 	// Types of generation
@@ -99,7 +99,7 @@ public class MobManager : MonoBehaviour {
 	private float _chestInterval = 1.5f;
 	private System.Random _rand = WorldManager.rand;
 	[HideInInspector]public float sinTime;
-	private bool sinBool = true;
+	private bool sinTimeRunning = true;
 	private bool sinChange = true;
 	private float generationTime;
 
@@ -553,7 +553,7 @@ public class MobManager : MonoBehaviour {
 			case 4: //лесенка
 				_chestInterval = 0.7f;
 				for (int i = 0; i < 2; i++) {
-					if (obstacleBool) {
+					if (pairInMiddleLanes) {
 						vecPos.x = CarMovement.TrackToX(i + 1);
 					}
 					else {
@@ -571,7 +571,7 @@ public class MobManager : MonoBehaviour {
 				}
 				obstacleRepeater--;
 				if(obstacleRepeater <= 0) {
-					obstacleBool = !obstacleBool;
+					pairInMiddleLanes = !pairInMiddleLanes;
 				}
 				break;
 			default:
@@ -710,9 +710,9 @@ public class MobManager : MonoBehaviour {
 					sinChange = false;
 					StartCoroutine (RandomSin ());
 				}
-				// sinTime advances only while sinBool is true, so the chest line sometimes holds
+				// sinTime advances only while sinTimeRunning is true, so the chest line sometimes holds
 				// still for a 2.5-second stretch.
-				if (sinBool) {
+				if (sinTimeRunning) {
 					sinTime = Time.time;
 				}
 
@@ -757,10 +757,10 @@ public class MobManager : MonoBehaviour {
 	{
 		// The sine is always resumed after a pause, so it never stays frozen two stretches in a
 		// row.
-		if (Random.value >= 0.5f || sinBool == false) {
-			sinBool = true;
+		if (Random.value >= 0.5f || sinTimeRunning == false) {
+			sinTimeRunning = true;
 		} else
-			sinBool = false;
+			sinTimeRunning = false;
 		yield return new WaitForSeconds(2.5f);
 		sinChange = true;
 	}

@@ -589,7 +589,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
     /// Saves stars if needed.
     /// </summary>
     /// <returns></returns>
-    void ChestValChange_And_UpdateStars(int chestVal, int n){
+    void ChestValChange_And_UpdateStars(int chestVal, int starIndex){
         
         // The first milestone always applies, even if the multiplier is not higher; in career mode
         // the multiplier changes but no stars are saved.
@@ -602,8 +602,9 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
           if (LevelsManager.currentLevel.type == Level.LevelType.career)
               return;
 
-          // Milestones with n = -1 only raise the multiplier; the others save n + 1 stars.
-          if (n >= 0) Level.SaveStars(n + 1);
+          // Milestones with starIndex = -1 only raise the multiplier; the others save starIndex + 1
+          // stars.
+          if (starIndex >= 0) Level.SaveStars(starIndex + 1);
           first_star = true;
         }
     }
@@ -685,7 +686,7 @@ public class PlayerManager : SingletonBehaviour < PlayerManager >
                 GameSettings.gas -= Speed * Time.deltaTime / 100;
             }
             else
-                GameSettings.gas -= ResourcesManager.FloatBurning * Speed * Time.deltaTime / 100000;
+                GameSettings.gas -= ResourcesManager.FuelBurning * Speed * Time.deltaTime / 100000;
 
             if (OutOfGas)
             {

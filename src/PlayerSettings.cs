@@ -128,50 +128,50 @@ public class PlayerSettings
     /// </summary>
     public static void InicializeAbilities()
     {
-        ability temp1 = new ability("TIME SHIFT");
-        abilities.Add(temp1);
-        temp1.info = "time shift duration";
-        temp1.pre_format = string.Empty;
-        temp1.post_format = "sec";
-        temp1.addLevel(0, 1);
-        temp1.addLevel(100, 2);
-        temp1.addLevel(400, 3);
-        temp1.addLevel(800, 4);
-        temp1.addLevel(1600, 5);
+        ability timeShiftAbility = new ability("TIME SHIFT");
+        abilities.Add(timeShiftAbility);
+        timeShiftAbility.info = "time shift duration";
+        timeShiftAbility.pre_format = string.Empty;
+        timeShiftAbility.post_format = "sec";
+        timeShiftAbility.addLevel(0, 1);
+        timeShiftAbility.addLevel(100, 2);
+        timeShiftAbility.addLevel(400, 3);
+        timeShiftAbility.addLevel(800, 4);
+        timeShiftAbility.addLevel(1600, 5);
 
-        ability temp2 = new ability("NITRO CAPACITY");
-        abilities.Add(temp2);
-        temp2.info = "nitro capacity";
-        temp2.pre_format = string.Empty;
-        temp2.post_format = string.Empty;
-        temp2.addLevel(0, 10);
-        temp2.addLevel(1000, 20);
-        temp2.addLevel(4000, 30);
-        temp2.addLevel(20000, 40);
-        temp2.addLevel(80000, 50);
+        ability nitroCapacity = new ability("NITRO CAPACITY");
+        abilities.Add(nitroCapacity);
+        nitroCapacity.info = "nitro capacity";
+        nitroCapacity.pre_format = string.Empty;
+        nitroCapacity.post_format = string.Empty;
+        nitroCapacity.addLevel(0, 10);
+        nitroCapacity.addLevel(1000, 20);
+        nitroCapacity.addLevel(4000, 30);
+        nitroCapacity.addLevel(20000, 40);
+        nitroCapacity.addLevel(80000, 50);
 
-        ability temp3 = new ability("HP CAPACITY");
-        abilities.Add(temp3);
-        temp3.info = "health pack capacity";
-        temp3.pre_format = string.Empty;
-        temp3.post_format = string.Empty;
-        temp3.addLevel(0, 1);
-        temp3.addLevel(2000, 2);
-        temp3.addLevel(8000, 3);
-        temp3.addLevel(40000, 4);
-        temp3.addLevel(80000, 8);
+        ability healthCapacity = new ability("HP CAPACITY");
+        abilities.Add(healthCapacity);
+        healthCapacity.info = "health pack capacity";
+        healthCapacity.pre_format = string.Empty;
+        healthCapacity.post_format = string.Empty;
+        healthCapacity.addLevel(0, 1);
+        healthCapacity.addLevel(2000, 2);
+        healthCapacity.addLevel(8000, 3);
+        healthCapacity.addLevel(40000, 4);
+        healthCapacity.addLevel(80000, 8);
 
 
-        ability temp4 = new ability("GOLD MULTIPLIER");
-        abilities.Add(temp4);
-        temp4.info = "multiplier of golden crates value";
-        temp4.pre_format = "x";
-        temp4.post_format = string.Empty;
-        temp4.addLevel(0, 2);
-        temp4.addLevel(2000, 3);
-        temp4.addLevel(8000, 4);
-        temp4.addLevel(25000, 6);
-        temp4.addLevel(100000, 10);
+        ability goldMultiplier = new ability("GOLD MULTIPLIER");
+        abilities.Add(goldMultiplier);
+        goldMultiplier.info = "multiplier of golden crates value";
+        goldMultiplier.pre_format = "x";
+        goldMultiplier.post_format = string.Empty;
+        goldMultiplier.addLevel(0, 2);
+        goldMultiplier.addLevel(2000, 3);
+        goldMultiplier.addLevel(8000, 4);
+        goldMultiplier.addLevel(25000, 6);
+        goldMultiplier.addLevel(100000, 10);
     }
 
 

@@ -51,7 +51,7 @@ public class ResourcesManager : SingletonBehaviour<ResourcesManager>
 	}
 
 	public static float FuelProperty = 5.0f;
-	public static float FloatBurning
+	public static float FuelBurning
 	{
 		get{		
 			// Clamping keeps the divisor at least 0.1, so the result stays finite; with the

@@ -51,7 +51,7 @@ public class TalvemexInputManager : MonoBehaviour {
     }
 
     private static float itemLockTime = 0.0f;
-    private static bool imteLockTimeEnabled = false;
+    private static bool itemLockTimeEnabled = false;
 
 
     /// <summary>
@@ -61,13 +61,13 @@ public class TalvemexInputManager : MonoBehaviour {
     {
         LockAllItems();
 
-        imteLockTimeEnabled = true;
+        itemLockTimeEnabled = true;
         itemLockTime = sec;
     }
 
-    static void UpdataTimeLock()
+    static void UpdateTimeLock()
     {
-        if (!imteLockTimeEnabled)
+        if (!itemLockTimeEnabled)
         {
             return;
         }
@@ -77,7 +77,7 @@ public class TalvemexInputManager : MonoBehaviour {
         if (itemLockTime <= 0.0f)
         {
             itemLockTime = 0.0f;
-            imteLockTimeEnabled = false;
+            itemLockTimeEnabled = false;
             UnlockAllItems();
         }
     }
@@ -93,7 +93,7 @@ public class TalvemexInputManager : MonoBehaviour {
     void Update()
     {
         // The timer runs before the lock check so a locked manager can still unlock itself.
-        UpdataTimeLock();
+        UpdateTimeLock();
 
         if (ItemsLocked)
             return;

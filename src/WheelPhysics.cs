@@ -17,8 +17,8 @@ public class WheelPhysics : MonoBehaviour
     private RaycastHit _rayHitInfo;
     private Rigidbody _car;
     private Parametrs _car_parametrs;
-    private float _d1;
-    private float _d2;
+    private float _distance;
+    private float _lastDistance;
     private float _suspensionVelocity;
     private Vector3 _force;
 
@@ -58,10 +58,10 @@ public class WheelPhysics : MonoBehaviour
 	void FixedUpdate()
     {
         _wheelAxis = _car.transform.TransformPoint(_wheelAxisLocal);
-        _d1 = Vector3.Distance(_wheelAxis, transform.position + Vector3.up * wheelRadius);
-        // Positive when the gap shrinks; _d2 holds the previous step's distance.
-        _suspensionVelocity = (_d2 - _d1) / Time.fixedDeltaTime;
-        _d2 = _d1;
+        _distance = Vector3.Distance(_wheelAxis, transform.position + Vector3.up * wheelRadius);
+        // Positive when the gap shrinks; _lastDistance holds the previous step's distance.
+        _suspensionVelocity = (_lastDistance - _distance) / Time.fixedDeltaTime;
+        _lastDistance = _distance;
         _rayHit = Physics.Raycast(_wheelAxis, -_car.transform.up, out _rayHitInfo, wheelRadius * 4);
         Debug.DrawRay(_wheelAxis, -_car.transform.up * wheelRadius * 2);
         if (_rayHit)

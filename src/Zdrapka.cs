@@ -150,9 +150,9 @@ public class Zdrapka : MonoBehaviour {
                 }
             }
 
-        foreach (var m in aims)
+        foreach (var aim in aims)
         {
-            m.SetActive(false);
+            aim.SetActive(false);
         }
     }
 
@@ -162,14 +162,14 @@ public class Zdrapka : MonoBehaviour {
     /// </summary>
     private void NewBoard()
     {
-        foreach (var m in coinRewards)
+        foreach (var reward in coinRewards)
         {
-            if (m != null)
-                Destroy(m);
+            if (reward != null)
+                Destroy(reward);
         }
-        foreach (var m in aims)
+        foreach (var aim in aims)
         {
-            m.SetActive(true);
+            aim.SetActive(true);
         }
         newBoard = true;
         lastTime = CurrentTime;

@@ -7,11 +7,11 @@ using System.Linq;
 public class leaderboards : MonoBehaviour {
 	public TextMesh[] users;
 	public TextMesh[] points;
-	void OnLeaderboards( List<StringPair> l)
+	void OnLeaderboards( List<StringPair> scores)
 	{
-		var list = l.OrderByDescending(q => int.Parse(q.Value));
+		var list = scores.OrderByDescending(q => int.Parse(q.Value));
 		Debug.Log("laduje LB");
-		int shown = Mathf.Min(l.Count(), Mathf.Min(users.Length, points.Length));
+		int shown = Mathf.Min(scores.Count(), Mathf.Min(users.Length, points.Length));
 		for(int i=0; i < shown; i++)
 		{
 			StringPair pair = list.ElementAt(i);
@@ -20,7 +20,7 @@ public class leaderboards : MonoBehaviour {
 			users[i].GetComponent<MeshRenderer>().enabled = true;
 			points[i].GetComponent<MeshRenderer>().enabled = true;
 		}
-		for(int i=l.Count();i<5;i++)
+		for(int i=scores.Count();i<5;i++)
 		{			
 			users[i].GetComponent<MeshRenderer>().enabled= false;
 			points[i].GetComponent<MeshRenderer>().enabled= false;	

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 //plugin odpowiadajacy za wyswietlanie reklam 
 public class revM : MonoBehaviour{
 	public GameObject cube;
-	private int i;
+	private int adChoice;
 	public static readonly Dictionary<string, string> REVMOB_APP_IDS = new Dictionary<string, string>() {
 		{ "IOS", "YOUR_REVMOB_IOS_APP_ID" },
 		{ "Android", "YOUR_REVMOB_ANDROID_APP_ID" }
@@ -16,11 +16,11 @@ public class revM : MonoBehaviour{
 	public static bool adsdis = false;
 
 	void Awake () {
-		i = UnityEngine.Random.Range(1,3);			//wybiera reklamy losowo
+		adChoice = UnityEngine.Random.Range(1,3);			//wybiera reklamy losowo
 	}
 	void Start(){
-		Debug.Log("Wylosowano nr   "+i);
-		if(i==1 && !adsdis){
+		Debug.Log("Wylosowano nr   "+adChoice);
+		if(adChoice==1 && !adsdis){
 			revmob=RevMob.Start(REVMOB_APP_IDS, gameObject.ToString());
 			revmob.ShowFullscreen();				//pokazuje odpowiednia reklame po stworzeniu obiektu
 		}
