@@ -56,8 +56,8 @@ public class GameModeList
     }
 
     /// <summary>
-    /// Moves through the modes in enum order and goes back to Normal, the value 0, after Airport. It does
-    /// not check whether the next mode is unlocked.
+    /// Moves through the modes in enum order and goes back to Normal, the value 0, after Airport.
+    /// It does not check whether the next mode is unlocked.
     /// </summary>
     public static GameModes NextMode()
     {

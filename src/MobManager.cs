@@ -710,8 +710,8 @@ public class MobManager : MonoBehaviour {
 					sinChange = false;
 					StartCoroutine (RandomSin ());
 				}
-				// sinTime advances only while sinTimeRunning is true, so the chest line sometimes holds
-				// still for a 2.5-second stretch.
+				// sinTime advances only while sinTimeRunning is true, so the chest line sometimes
+				// holds still for a 2.5-second stretch.
 				if (sinTimeRunning) {
 					sinTime = Time.time;
 				}
